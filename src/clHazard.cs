@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Common base that the lettered hazard types derive from.
+/// </summary>
+public class clHazard : clMonoBase
+{
+}

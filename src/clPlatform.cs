@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Base type for platforms; it adds nothing to clMonoBase.
+/// </summary>
+public class clPlatform : clMonoBase
+{
+}

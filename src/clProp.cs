@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Base type for props; it adds nothing to clMonoBase.
+/// </summary>
+public class clProp : clMonoBase
+{
+}
