@@ -2,7 +2,7 @@ using UnityEngine;
 using AppodealAds.Unity.Api;
 using AppodealAds.Unity.Common;
 
-public class clAdManager : MonoBehaviour, IInterstitialAdListener, IBannerAdListener
+public class clAdManager : MonoBehaviour, IInterstitialAdListener, IBannerAdListener, IRewardedVideoAdListener
 {
     private enum enVideoRewardStatus
     {
@@ -161,6 +161,7 @@ public class clAdManager : MonoBehaviour, IInterstitialAdListener, IBannerAdList
         Appodeal.setBannerAnimation(false);
         Appodeal.setBannerCallbacks(this);
         Appodeal.setInterstitialCallbacks(this);
+        Appodeal.setRewardedVideoCallbacks(this);
     }
     void OnApplicationFocus(bool hasFocus) 
     {

@@ -146,4 +146,23 @@ public class clAndroidTools : MonoBehaviour
             lActivity.Call("startActivity", lIntentObject);
         }
     }
+
+	// Share Message
+	// Launches an external activity to share a text message with a subject.
+	public static void mShareMessage(string aSubject, string aMessage) // Only works when on the Android Platform
+	{
+		if(Application.platform == RuntimePlatform.Android)
+		{
+			AndroidJavaClass lIntentClass = new AndroidJavaClass("android.content.Intent");
+			AndroidJavaObject lIntentObject = new AndroidJavaObject("android.content.Intent");
+			lIntentObject.Call<AndroidJavaObject>("setAction", lIntentClass.GetStatic<string>("ACTION_SEND"));
+			lIntentObject.Call<AndroidJavaObject>("putExtra", lIntentClass.GetStatic<string>("EXTRA_SUBJECT"), aSubject);
+			lIntentObject.Call<AndroidJavaObject>("putExtra", lIntentClass.GetStatic<string>("EXTRA_TEXT"), aMessage);
+			lIntentObject.Call<AndroidJavaObject>("setType", "text/plain");
+
+			AndroidJavaClass lPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+			AndroidJavaObject lActivity = lPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+			lActivity.Call("startActivity", lIntentObject);
+		}
+	}
 }

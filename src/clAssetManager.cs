@@ -13,6 +13,12 @@ public class clAssetManager : MonoBehaviour
 	private const int cASSETLIST_PROPS      = 3;
 	public const int cLOAD_ASSET_STEP_COUNT = 4;
 
+	/// <summary>
+	/// The pickup effect is the one prop, so it comes from the prop list.
+	/// </summary>
+	public enum enType		{ Assets = clGameDefs.cGAME_ELEMENT_PROP };
+	public enum enAssetID	{ Points = clPropDefs.cPROP_A };
+
 	public struct stAsset
 	{
 		public GameObject		pGameObject;
@@ -54,27 +60,27 @@ public class clAssetManager : MonoBehaviour
 		{
 			switch (aType)
 			{
-				case clGameDefs.cENTITY_ENEMY:
+				case clGameDefs.cGAME_ELEMENT_ENEMY:
 					this.pCurrent.pList = this.pEnemies;
-					this.pCurrent.pType = clGameDefs.cENTITY_ENEMY;
+					this.pCurrent.pType = clGameDefs.cGAME_ELEMENT_ENEMY;
 					this.pCurrent.pTypesDef = clEnemyDefs.cTYPES_DEF;
 					this.pCurrent.pAssetPath = clEnemyDefs.cASSET_PATH;
 					break;
-				case clGameDefs.cENTITY_HAZARD:
+				case clGameDefs.cGAME_ELEMENT_HAZARD:
 					this.pCurrent.pList = this.pHazards;
-					this.pCurrent.pType = clGameDefs.cENTITY_HAZARD;
+					this.pCurrent.pType = clGameDefs.cGAME_ELEMENT_HAZARD;
 					this.pCurrent.pTypesDef = clHazardDefs.cTYPES_DEF;
 					this.pCurrent.pAssetPath = clHazardDefs.cASSET_PATH;
 					break;
-				case clGameDefs.cENTITY_ITEM:
+				case clGameDefs.cGAME_ELEMENT_ITEM:
 					this.pCurrent.pList = this.pItems;
-					this.pCurrent.pType = clGameDefs.cENTITY_ITEM;
+					this.pCurrent.pType = clGameDefs.cGAME_ELEMENT_ITEM;
 					this.pCurrent.pTypesDef = clItemDefs.cTYPES_DEF;
 					this.pCurrent.pAssetPath = clItemDefs.cASSET_PATH;
 					break;
-				case clGameDefs.cENTITY_PROP:
+				case clGameDefs.cGAME_ELEMENT_PROP:
 					this.pCurrent.pList = this.pProps;
-					this.pCurrent.pType = clGameDefs.cENTITY_PROP;
+					this.pCurrent.pType = clGameDefs.cGAME_ELEMENT_PROP;
 					this.pCurrent.pTypesDef = clPropDefs.cTYPES_DEF;
 					this.pCurrent.pAssetPath = clPropDefs.cASSET_PATH;
 					break;
@@ -147,16 +153,16 @@ public class clAssetManager : MonoBehaviour
 		switch (this.pCacheIndex)
 		{
 			case 0:
-				this.mCreateAssetCache(clGameDefs.cENTITY_ENEMY, 0, 2, clEnemyDefs.cASSET_PATH, clEnemyDefs.cTYPES_DEF, 1, true);
+				this.mCreateAssetCache(clGameDefs.cGAME_ELEMENT_ENEMY, 0, 2, clEnemyDefs.cASSET_PATH, clEnemyDefs.cTYPES_DEF, 1, true);
 				break;
 			case 1:
-				this.mCreateAssetCache(clGameDefs.cENTITY_HAZARD, 0, 13, clHazardDefs.cASSET_PATH, clHazardDefs.cTYPES_DEF, 1, true);
+				this.mCreateAssetCache(clGameDefs.cGAME_ELEMENT_HAZARD, 0, 13, clHazardDefs.cASSET_PATH, clHazardDefs.cTYPES_DEF, 1, true);
 				break;
 			case 2:
-				this.mCreateAssetCache(clGameDefs.cENTITY_ITEM, 0, 3, clItemDefs.cASSET_PATH, clItemDefs.cTYPES_DEF, 1, true);
+				this.mCreateAssetCache(clGameDefs.cGAME_ELEMENT_ITEM, 0, 3, clItemDefs.cASSET_PATH, clItemDefs.cTYPES_DEF, 1, true);
 				break;
 			case 3:
-				this.mCreateAssetCache(clGameDefs.cENTITY_PROP, 0, 1, clPropDefs.cASSET_PATH, clPropDefs.cTYPES_DEF, 1, true);
+				this.mCreateAssetCache(clGameDefs.cGAME_ELEMENT_PROP, 0, 1, clPropDefs.cASSET_PATH, clPropDefs.cTYPES_DEF, 1, true);
 				break;
 		}
 

@@ -62,7 +62,7 @@ public class clDispenser : MonoBehaviour
 		{
 			float pchX = UnityEngine.Random.Range(7.5f, 25);
 			Vector3   pPosition  = new Vector3(pchX, 0, pDistance);
-			this.mCreateAsset(clGameDefs.cENTITY_HAZARD, 1, pPosition);
+			this.mCreateAsset(clGameDefs.cGAME_ELEMENT_HAZARD, 1, pPosition);
 			pDistance += UnityEngine.Random.Range(15, 25.0f);
 			if (pDistance >= 70.0f)
 			{
@@ -76,7 +76,7 @@ public class clDispenser : MonoBehaviour
 			// Random.Range accepts reversed bounds, so this gives x between -25 and -10.
 			float pchX = UnityEngine.Random.Range(-10.0f, -25.0f);
 			Vector3   pPosition  = new Vector3(pchX, 0, pDistance);
-			this.mCreateAsset(clGameDefs.cENTITY_HAZARD, 1, pPosition);
+			this.mCreateAsset(clGameDefs.cGAME_ELEMENT_HAZARD, 1, pPosition);
 			pDistance += UnityEngine.Random.Range(15, 20.0f);
 			if (pDistance >= 70)
 			{
@@ -147,7 +147,7 @@ public class clDispenser : MonoBehaviour
 					this.pItems.pIdx = 0;
 					this.mFillAssetArray(ref this.pItems.pArray, 3, 10);
 				}
-				this.mCreateAsset(clGameDefs.cENTITY_ITEM, pIndex, pPosition);
+				this.mCreateAsset(clGameDefs.cGAME_ELEMENT_ITEM, pIndex, pPosition);
 				return;
 			}
 
@@ -165,7 +165,7 @@ public class clDispenser : MonoBehaviour
 				// come 0.5 to 1.0 apart at full ramp.
 				this.pEnemies.pRelease = UnityEngine.Random.Range(5.0f - this.pSpawn.pSpeedTime, 10.0f - this.pSpawn.pSpeedTime);
 				pAssetID = this.pEnemies.pArray[this.pEnemies.pIdx];
-				this.mCreateAsset(clGameDefs.cENTITY_ENEMY, pAssetID, pPosition);
+				this.mCreateAsset(clGameDefs.cGAME_ELEMENT_ENEMY, pAssetID, pPosition);
 				this.pEnemies.pIdx++;
 				if (this.pEnemies.pIdx >= this.pEnemies.pArray.Length)
 				{
@@ -181,7 +181,7 @@ public class clDispenser : MonoBehaviour
 				this.pHazards.pTime = this.pHazards.pTime - this.pHazards.pRelease;
 				this.pHazards.pRelease = UnityEngine.Random.Range(0.75f - this.pSpawn.pSpeedTime, 1.25f - this.pSpawn.pSpeedTime);
 				pAssetID = this.pHazards.pArray[this.pHazards.pIdx];
-				this.mCreateAsset(clGameDefs.cENTITY_HAZARD, pAssetID, pPosition);
+				this.mCreateAsset(clGameDefs.cGAME_ELEMENT_HAZARD, pAssetID, pPosition);
 				this.pHazards.pIdx++;
 				if (this.pHazards.pIdx >= this.pHazards.pArray.Length)
 				{
@@ -191,7 +191,7 @@ public class clDispenser : MonoBehaviour
 				return;
 			}
 			
-			this.mCreateAsset(clGameDefs.cENTITY_HAZARD, pAssetID, pPosition);
+			this.mCreateAsset(clGameDefs.cGAME_ELEMENT_HAZARD, pAssetID, pPosition);
 
 			// The ramp grows only on ticks that spawn the fallback hazard.
 			this.pSpawn.pSpeedTime += 0.1f * Time.deltaTime;
@@ -214,7 +214,7 @@ public class clDispenser : MonoBehaviour
 			int pAssetID = 0;
 			Vector3 pPosition = new Vector3(pchX, 0, 70);
 
-			this.mCreateAsset(clGameDefs.cENTITY_HAZARD, 1, pPosition);
+			this.mCreateAsset(clGameDefs.cGAME_ELEMENT_HAZARD, 1, pPosition);
 
 		}
 
@@ -229,7 +229,7 @@ public class clDispenser : MonoBehaviour
 			int pAssetID = 0;
 			Vector3 pPosition = new Vector3(pchX, 0, 70);
 
-			this.mCreateAsset(clGameDefs.cENTITY_HAZARD, 1, pPosition);
+			this.mCreateAsset(clGameDefs.cGAME_ELEMENT_HAZARD, 1, pPosition);
 
 		}
 	}

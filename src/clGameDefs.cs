@@ -57,6 +57,8 @@ public class clGameDefs
     public const int            cGAME_ELEMENT_PROJECTILE                    = 100;
     public const int            cGAME_ELEMENT_PARTICLE                      = 101;
 
+    public const int            cTYPE_PATTERN_NORMAL                        = 0;
+
     public const string         cTAG_PLAYER                                 = "Player";
     public const string         cTAG_PLATFORM                               = "Platform";
     public const string         cTAG_ITEM                                   = "Item";

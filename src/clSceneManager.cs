@@ -124,6 +124,7 @@ public class clSceneManager : MonoBehaviour
 	{
 		pCamera = clGameRefs.pMainCamera.pTransform;
 		pAssetManager = clGameRefs.pAssetManager;
+		pPatternManager = clGameRefs.pPatternManager;
 		mSceneReady();
 		// Generates the pieces already due at start before switching to Idle; later generation
 		// runs only after mModeBuilding.
