@@ -854,6 +854,7 @@ public class clSubGameOver : clSubMenu
 
     public void NTF_GO_SHOP_BTN()
     {
+        clGameRefs.pGameManager.mEventBtShop();
     }
 
     public void NTF_TRY_AGAIN_BTN()
@@ -902,10 +903,12 @@ this.shareFrame.gameObject.SetActive(false);
     //====================================
     public void NTF_UNLOCK_BTN()
     {
+        UnlockRandomBall();
     }
 
     public void NTF_GIFT_BTN()
     {
+        ExecuteGift();
     }
 
     public void NTF_BTN_RATE_APP()

@@ -132,8 +132,8 @@ public class clSubMain : clSubMenu
 
     private void mChangeAudioSetting()
     {
-        clGameRefs.pSoundManager.mSetSoundCapabilities(true);
-        clGameRefs.pSoundManager.mSetMusicCapabilities(true);
+        clGameRefs.pSoundManager.mSetSoundCapabilities(!clGameRefs.pSoundManager.mGetSoundCapabilities());
+        clGameRefs.pSoundManager.mSetMusicCapabilities(!clGameRefs.pSoundManager.mGetMusicCapabilities());
 
         if (clGameRefs.pSoundManager.mGetSoundCapabilities())
         {
@@ -195,10 +195,12 @@ public class clSubMain : clSubMenu
 
     public void NTF_BTN_SHOP()
     {
+        clGameRefs.pMenuManager.pScript.RequestMenuIndex(5);
     }
     
     public void NTF_BTN_TUTORIAL()
     {
+        clGameRefs.pGameManager.mEventBtTutorial();
     }
 
     protected void mFireParticle(string aParticle, Vector3 aPosition, Transform theParent)
