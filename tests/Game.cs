@@ -69,3 +69,16 @@ public static class Game
         Assert.DoesNotContain(Player.Log, l => l.StartsWith("Exception:"));
     }
 }
+
+public static class GameWait
+{
+    // Runs frames until aDone holds (checked after each frame), at most aMax frames.
+    public static void Until(Func<bool> aDone, int aMax = 600)
+    {
+        for (int i = 0; i < aMax && !aDone(); i++)
+        {
+            Player.Frame();
+        }
+        Assert.True(aDone(), "not reached in " + aMax + " frames");
+    }
+}

@@ -30,6 +30,8 @@ namespace Sdkbox
 		public ProductDescription[] androidProducts = new ProductDescription[0];
 
 		static readonly List<string> sPaid = new List<string>();
+		// A purchase or restore answers after the store's own screens, half a second later.
+		const int cSTORE_FRAMES = 30;
 
 		// For tests only: the store has taken payment for this product.
 		public static void MarkPaid(string productName)
@@ -80,7 +82,7 @@ namespace Sdkbox
 					Player.Print("Sdkbox IAP: purchase " + name + " failed (not paid)");
 					Answer("onFailure", Make(name), "payment not made");
 				}
-			});
+			}, cSTORE_FRAMES);
 		}
 
 		public void restore()
@@ -98,7 +100,7 @@ namespace Sdkbox
 				}
 				Player.Print("Sdkbox IAP: restore complete");
 				Answer("onRestoreComplete", Device.Connected ? "restore complete" : "no connection");
-			});
+			}, cSTORE_FRAMES);
 		}
 
 		Product Make(string aName)

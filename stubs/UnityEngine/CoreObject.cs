@@ -87,6 +87,8 @@ namespace UnityEngine
 			if (pActive == value) return;
 			List<KeyValuePair<GameObject, bool>> lBefore = Player.ActiveStates(this);
 			pActive = value;
+			// An object switched off leaves the physics scene: its trigger contacts end.
+			if (!value) Physics.sContacts.RemoveWhere(k => !k.Key.gameObject.activeInHierarchy || !k.Value.gameObject.activeInHierarchy);
 			Player.ApplyActive(lBefore);
 		}
 
