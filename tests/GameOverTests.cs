@@ -81,7 +81,7 @@ public class GameOverTests
         Runs.Place(clGameDefs.cGAME_ELEMENT_HAZARD, 0);
 
         Assert.True(Game.Logged("audio: PlayerCrash"));
-        Assert.False(Game.Find("Player").transform.Find("Santa").gameObject.activeSelf);
+        Assert.False(Game.Find("Player").transform.Find("Mesh").gameObject.activeSelf);
         Assert.NotNull(Game.Find("Ragdoll"));
         Runs.Until(() => !clGameData.pGame.pRunning, 120);
         Assert.Equal(0.0f, clGameData.pGame.pSpeed);
