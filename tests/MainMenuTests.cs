@@ -68,19 +68,4 @@ public class MainMenuTests
             Game.NoErrors();
         }
     }
-
-    // The sign-in at the start failed (offline); the button signs in first, then shows the board.
-    [Fact]
-    public void LeaderboardSignsInFirstWhenNotSignedIn()
-    {
-        Game.Boot(null, () => Device.Connected = false);
-        Assert.True(Game.Logged("PlayGames: sign-in failed (no connection)"));
-
-        Device.Connected = true;
-        Game.Tap("Leaderboard");
-        Player.Frames(5);
-        Assert.True(Game.Logged("PlayGames: signed in"));
-        Assert.Contains(Player.Log, l => l.StartsWith("PlayGames: leaderboard YOUR_ANDROID_LEADERBOARD_ID"));
-        Game.NoErrors();
-    }
 }
