@@ -23,12 +23,12 @@ public class GameOverButtonTests
 
         Game.Tap("TryAgain");
         Assert.Equal(lScore, Runs.Text("ScoreValue"));
-        Runs.Until(() => clGameData.pGame.pRunning, 120);
+        GameWait.Until(() => clGameData.pGame.pRunning, 120);
         Assert.True(lScreen == null && lEngine == null && lHUD == null);
         Assert.Equal(-1, Runs.MenuIndex());
         Assert.Equal(0, clGameData.pProperties.pPoints);
         Assert.Equal(clGameData.enGameMode.Normal, clGameData.pGame.pMode);
-        Runs.Until(() => clGameData.pProperties.pPoints > 0, 180);
+        GameWait.Until(() => clGameData.pProperties.pPoints > 0, 180);
         Assert.NotNull(Game.Find("Player"));
         Game.NoErrors();
     }
@@ -40,13 +40,13 @@ public class GameOverButtonTests
         GameObject lEngine = Game.Find("Engine");
 
         Game.Tap("Menu");
-        Runs.Until(() => Runs.MenuIndex() == 0 && clGameRefs.pMenuManager.pScript.IsMenuIdle(), 300);
+        GameWait.Until(() => Runs.MenuIndex() == 0 && clGameRefs.pMenuManager.pScript.IsMenuIdle(), 300);
         Assert.True(lEngine == null && clGameRefs.pEngine == null && clGameRefs.pHUD == null);
         Assert.Equal(2, Player.Log.FindAll(l => l == "audio: Jingle").Count);
         Game.Play();
         Runs.ToScreen(0);
         Game.Tap("Shop");
-        Runs.Until(() => Runs.MenuIndex() == 5, 300);
+        GameWait.Until(() => Runs.MenuIndex() == 5, 300);
         Assert.Null(clGameRefs.pEngine);
         Game.NoErrors();
     }
@@ -125,7 +125,7 @@ public class GameOverButtonTests
     public void ShareSendsTheScoreWithTheProductName()
     {
         BootToScreen(1);
-        Runs.Until(() => Runs.Screen().currentState == 40, 300);
+        GameWait.Until(() => Runs.Screen().currentState == 40, 300);
 
         Game.Tap("Share");
         string lText = "android.intent.extra.TEXT=Hi! I've scored " + Runs.Text("ScoreValue") + " on " + Application.productName + "!";

@@ -33,35 +33,26 @@ public static class Runs
     // Picks up aItems pickups (200 each), hits a hazard and runs until the game is over (the profile saved).
     public static void Crash(int aItems)
     {
-        Until(() => clGameData.pGame.pRunning, 300);
+        GameWait.Until(() => clGameData.pGame.pRunning, 300);
         for (int i = 0; i < aItems; i++)
         {
             Place(clGameDefs.cGAME_ELEMENT_ITEM, 0);
         }
         Place(clGameDefs.cGAME_ELEMENT_HAZARD, 0);
-        Until(() => !clGameData.pGame.pRunning, 120);
+        GameWait.Until(() => !clGameData.pGame.pRunning, 120);
     }
 
     // Crash, then runs until the game-over screen takes taps.
     public static clSubGameOver ToScreen(int aItems)
     {
         Crash(aItems);
-        Until(() => Screen() != null && Screen().hasEnabledButton, 900);
+        GameWait.Until(() => Screen() != null && Screen().hasEnabledButton, 900);
         return Screen();
     }
 
     public static clSubGameOver Screen()
     {
         return Object.FindObjectOfType<clSubGameOver>();
-    }
-
-    public static void Until(System.Func<bool> aDone, int aFrames)
-    {
-        for (int i = 0; !aDone(); i++)
-        {
-            Assert.True(i < aFrames, "still waiting after " + aFrames + " frames");
-            Player.Frame();
-        }
     }
 
     public static string Text(string aName)
@@ -83,15 +74,15 @@ public class GameOverTests
         Assert.True(Game.Logged("audio: PlayerCrash"));
         Assert.False(Game.Find("Player").transform.Find("Mesh").gameObject.activeSelf);
         Assert.NotNull(Game.Find("Ragdoll"));
-        Runs.Until(() => !clGameData.pGame.pRunning, 120);
+        GameWait.Until(() => !clGameData.pGame.pRunning, 120);
         Assert.Equal(0.0f, clGameData.pGame.pSpeed);
         int lScore = clGameData.pProperties.pPoints;
         Assert.True(lScore > 200, "the pickup's 200 and the distance: " + lScore);
         Assert.True(Game.Logged("PlayGames: score " + lScore + " for YOUR_ANDROID_LEADERBOARD_ID kept"));
 
-        Runs.Until(() => Runs.Screen() != null, 300);
+        GameWait.Until(() => Runs.Screen() != null, 300);
         List<string> lScores = new List<string>();
-        Runs.Until(() => { lScores.Add(Runs.Text("ScoreValue")); return Runs.Screen().currentState == 40; }, 300);
+        GameWait.Until(() => { lScores.Add(Runs.Text("ScoreValue")); return Runs.Screen().currentState == 40; }, 300);
         Assert.Contains(lScores, s => s != "0" && s != clAuxFunctions.mFormatValue(lScore));
         Assert.Equal(2, Runs.MenuIndex());
         Assert.Equal(clAuxFunctions.mFormatValue(lScore), Runs.Text("ScoreValue"));
@@ -104,10 +95,10 @@ public class GameOverTests
         Assert.Equal(200, clGameRefs.pProfileManager.mGetShopTokens());
         Game.Play();
         Runs.Crash(2);
-        Runs.Until(() => Runs.Screen() != null, 300);
+        GameWait.Until(() => Runs.Screen() != null, 300);
         Player.Frame();
         List<string> lBest = new List<string>();
-        Runs.Until(() => { lBest.Add(Runs.Text("BestValue")); return Runs.Screen().currentState == 40; }, 300);
+        GameWait.Until(() => { lBest.Add(Runs.Text("BestValue")); return Runs.Screen().currentState == 40; }, 300);
         Assert.Equal(clAuxFunctions.mFormatValue(lScore), lBest[0]);
         Assert.Equal(clAuxFunctions.mFormatValue(clGameData.pProperties.pPoints), lBest[lBest.Count - 1]);
         Assert.True(Game.Logged("audio: Highscore"));
@@ -131,9 +122,9 @@ public class GameOverTests
     {
         ToThirdGameOver();
 
-        Runs.Until(() => Game.Logged("Appodeal: interstitial shown"), 60);
+        GameWait.Until(() => Game.Logged("Appodeal: interstitial shown"), 60);
         Assert.NotEqual(2, Runs.MenuIndex());
-        Runs.Until(() => Runs.MenuIndex() == 2, 10);
+        GameWait.Until(() => Runs.MenuIndex() == 2, 10);
         Assert.True(Game.Logged("Appodeal: interstitial closed"));
         Assert.Single(Player.Log.FindAll(l => l == "Appodeal: interstitial loaded"));
         Game.NoErrors();
