@@ -15,7 +15,7 @@ namespace UnityEngine
 		public AndroidJavaException(string aMessage) : base(aMessage) { }
 	}
 
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		internal readonly string pClass;
 		internal string pValue;                     // Intent action, Uri text
@@ -46,7 +46,6 @@ namespace UnityEngine
 		public void CallStatic(string methodName, params object[] args) { AndroidJava.CallStatic(pClass, methodName, args); }
 		public T CallStatic<T>(string methodName, params object[] args) { return AndroidJava.As<T>(AndroidJava.CallStatic(pClass, methodName, args)); }
 		public T GetStatic<T>(string fieldName) { return AndroidJava.As<T>(AndroidJava.GetStatic(pClass, fieldName)); }
-		public void Dispose() { }
 
 		// What Java's toString shows.
 		public override string ToString()
@@ -154,11 +153,6 @@ namespace UnityEngine
 					Player.Print("Android: AndroidTools interstitial shown");
 					return null;
 				case cURI + ".parse": return new AndroidJavaObject(cURI, (string)aArgs[0], true);
-				case cINTENT + ".createChooser":
-					AndroidJavaObject lChooser = new AndroidJavaObject(cINTENT, "android.intent.action.CHOOSER", true);
-					lChooser.pExtras.Add(new KeyValuePair<string, object>("android.intent.extra.INTENT", aArgs[0]));
-					lChooser.pExtras.Add(new KeyValuePair<string, object>("android.intent.extra.TITLE", aArgs[1]));
-					return lChooser;
 			}
 			throw NoSuch(aClass, aMethod);
 		}

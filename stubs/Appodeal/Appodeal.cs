@@ -14,7 +14,6 @@ namespace AppodealAds.Unity.Common
 		void onInterstitialFailedToLoad();
 		void onInterstitialShown();
 		void onInterstitialClosed();
-		void onInterstitialClicked();
 	}
 
 	public interface IBannerAdListener
@@ -22,7 +21,6 @@ namespace AppodealAds.Unity.Common
 		void onBannerLoaded(bool isPrecache);
 		void onBannerFailedToLoad();
 		void onBannerShown();
-		void onBannerClicked();
 	}
 
 	public interface IRewardedVideoAdListener
@@ -39,7 +37,6 @@ namespace AppodealAds.Unity.Api
 {
 	public class Appodeal
 	{
-		public const int NONE = 0;
 		public const int INTERSTITIAL = 3;
 		public const int BANNER = 4;
 		public const int BANNER_BOTTOM = 8;

@@ -14,14 +14,12 @@ namespace UnityEngine.SocialPlatforms
 	public interface ILocalUser
 	{
 		void Authenticate(Action<bool> callback);
-		bool authenticated { get; }
 	}
 
 	public interface ISocialPlatform
 	{
 		ILocalUser localUser { get; }
 		void ReportScore(long score, string board, Action<bool> callback);
-		void ShowLeaderboardUI();
 	}
 }
 
@@ -32,7 +30,6 @@ namespace UnityEngine
 		public static ISocialPlatform Active { get; set; }
 		public static ILocalUser localUser { get { return Active.localUser; } }
 		public static void ReportScore(long score, string board, Action<bool> callback) { Active.ReportScore(score, board, callback); }
-		public static void ShowLeaderboardUI() { Active.ShowLeaderboardUI(); }
 	}
 }
 
@@ -41,8 +38,6 @@ namespace GooglePlayGames
 	public class PlayGamesLocalUser : ILocalUser
 	{
 		internal bool pSignedIn;
-
-		public bool authenticated { get { return pSignedIn; } }
 
 		public void Authenticate(Action<bool> callback)
 		{
@@ -96,11 +91,6 @@ namespace GooglePlayGames
 			}
 			Player.Print("PlayGames: score " + score + " for " + board + (lKept ? " kept" : " refused (not signed in)"));
 			Player.Later(() => { if (callback != null) callback(lKept); });
-		}
-
-		public void ShowLeaderboardUI()
-		{
-			foreach (string lBoard in sScores.Keys.ToArray()) ShowLeaderboardUI(lBoard);
 		}
 
 		public void ShowLeaderboardUI(string leaderboardId)

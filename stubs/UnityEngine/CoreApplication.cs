@@ -6,9 +6,9 @@ using UnityEngine.StandIn;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+	public enum RuntimePlatform { WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
 
-	public enum DeviceType { Unknown, Handheld, Console, Desktop }
+	public enum DeviceType { Handheld = 1, Desktop = 3 }
 
 	public static class Application
 	{
@@ -47,8 +47,6 @@ namespace UnityEngine
 	{
 		public static void Log(object message) { Player.Print(message == null ? "Null" : message.ToString()); }
 		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Player.Print("Warning: " + message); }
-		public static void LogError(object message) { Player.Print("Error: " + message); }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
 

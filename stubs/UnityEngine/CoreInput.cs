@@ -5,7 +5,7 @@ using UnityEngine.StandIn;
 
 namespace UnityEngine
 {
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 	public struct Touch
 	{
@@ -16,11 +16,8 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-		Menu = 319, Mouse0 = 323
+		None = 0, Escape = 27,
+		RightArrow = 275, LeftArrow
 	}
 
 	public static class Input
@@ -45,7 +42,6 @@ namespace UnityEngine
 		public static float deltaTime { get { return 1f / 60f; } }
 		public static float time { get { return Player.sFrame / 60f; } }
 		public static float realtimeSinceStartup { get { return Player.sFrame / 60f; } }
-		public static int frameCount { get { return Player.sFrame; } }
 	}
 
 	public static class Screen

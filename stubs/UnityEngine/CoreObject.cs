@@ -9,13 +9,10 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		static int sNextId;
 		[NonSerialized] internal bool pDestroyed;
-		[NonSerialized] int pId = ++sNextId;
 		[NonSerialized] string pName = "";
 
 		public virtual string name { get { return pName; } set { pName = value; } }
-		public int GetInstanceID() { return pId; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		internal static bool Alive(Object o) { return !ReferenceEquals(o, null) && !o.pDestroyed; }
@@ -27,12 +24,11 @@ namespace UnityEngine
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-		internal Object ShallowCopy() { Object o = (Object)MemberwiseClone(); o.pDestroyed = false; o.pId = ++sNextId; return o; }
+		internal Object ShallowCopy() { Object o = (Object)MemberwiseClone(); o.pDestroyed = false; return o; }
 
 		// Destroy happens at the end of the frame (after the delay, in seconds, when one is given).
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (Alive(obj)) Player.sDoomed.Add(new KeyValuePair<Object, float>(obj, Time.time + t)); }
-		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
 		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
 
 		public static Object Instantiate(Object original) { return Prefab.Clone(original); }
@@ -64,7 +60,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
 		internal GameObject(string name, bool live)
 		{
@@ -76,11 +71,9 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return pTransform; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return pActive; } }
 		internal bool ActiveChain { get { return pActive && (pTransform.pParent == null || pTransform.pParent.gameObject.ActiveChain); } }
 		public bool activeInHierarchy { get { return pLive && !pDestroyed && ActiveChain; } }
-		public bool CompareTag(string aTag) { return tag == aTag; }
 
 		public void SetActive(bool value)
 		{
@@ -110,19 +103,8 @@ namespace UnityEngine
 			return null;
 		}
 		public T[] GetComponents<T>() { List<T> l = new List<T>(); Collect(l, false, true); return l.ToArray(); }
-		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-		public T GetComponentInChildren<T>(bool includeInactive) { T[] a = GetComponentsInChildren<T>(includeInactive); return a.Length > 0 ? a[0] : default(T); }
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { List<T> l = new List<T>(); Collect(l, includeInactive, false); return l.ToArray(); }
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = pTransform; t != null; t = t.pParent)
-			{
-				T c = t.gameObject.GetComponent<T>();
-				if (c != null) return c;
-			}
-			return default(T);
-		}
 
 		void Collect<T>(List<T> aList, bool aInactive, bool aSelfOnly)
 		{
@@ -155,16 +137,11 @@ namespace UnityEngine
 		public Transform transform { get { return pGameObject.transform; } }
 		public override string name { get { return pGameObject.name; } set { pGameObject.name = value; } }
 		public string tag { get { return pGameObject.tag; } }
-		public bool CompareTag(string aTag) { return pGameObject.tag == aTag; }
 
 		public T GetComponent<T>() { return pGameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return pGameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return pGameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return pGameObject.GetComponentInChildren<T>(false); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return pGameObject.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return pGameObject.GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return pGameObject.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return pGameObject.GetComponentInParent<T>(); }
 	}
 
 	public class Behaviour : Component

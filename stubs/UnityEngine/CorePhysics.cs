@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+	public enum ForceMode { Impulse = 1 }
 
 	public class Collider : Component
 	{
@@ -31,7 +31,6 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public Vector2 offset = Vector2.zero;
-		public bool isTrigger;
 	}
 
 	public class BoxCollider2D : Collider2D
@@ -46,15 +45,11 @@ namespace UnityEngine
 		public bool isKinematic;
 		public float mass = 1f;
 
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
 			switch (mode)
 			{
-				case ForceMode.Force: velocity = velocity + force * (Time.deltaTime / mass); break;
 				case ForceMode.Impulse: velocity = velocity + force / mass; break;
-				case ForceMode.VelocityChange: velocity = velocity + force; break;
-				case ForceMode.Acceleration: velocity = velocity + force * Time.deltaTime; break;
 			}
 		}
 	}
@@ -72,15 +67,11 @@ namespace UnityEngine
 		public Vector3 point;
 		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public struct LayerMask
 	{
 		static readonly string[] sNames = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-		public int value;
-		public static implicit operator int(LayerMask m) { return m.value; }
-		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
 		public static int NameToLayer(string layerName) { return Array.IndexOf(sNames, layerName); }
 	}
 

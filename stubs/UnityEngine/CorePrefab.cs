@@ -6,7 +6,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Text;
 using System.Text.Json;
 using UnityEngine.StandIn;
 
@@ -15,10 +14,8 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		readonly byte[] pBytes;
-		public TextAsset() { pBytes = new byte[0]; }
 		internal TextAsset(string aName, byte[] aBytes) { name = aName; pBytes = aBytes; }
 		public byte[] bytes { get { return pBytes; } }
-		public string text { get { return Encoding.UTF8.GetString(pBytes); } }
 	}
 
 	public static class Resources
@@ -38,8 +35,6 @@ namespace UnityEngine
 			if (o != null) sCache[path] = o;
 			return o;
 		}
-		public static Object Load(string path, Type systemTypeInstance) { return Prefab.As(Load(path), systemTypeInstance); }
-		public static T Load<T>(string path) where T : Object { return (T)Prefab.As(Load(path), typeof(T)); }
 	}
 
 	internal static class Prefab
@@ -81,7 +76,6 @@ namespace UnityEngine
 			Transform t = go.transform;
 			if (aParent != null) { t.pParent = aParent; aParent.pChildren.Add(t); }
 			if (e.TryGetProperty("tag", out v)) go.tag = v.GetString();
-			if (e.TryGetProperty("layer", out v)) go.layer = v.ValueKind == JsonValueKind.String ? LayerMask.NameToLayer(v.GetString()) : v.GetInt32();
 			if (e.TryGetProperty("active", out v)) go.pActive = v.GetBoolean();
 			if (e.TryGetProperty("position", out v)) t.pPos = (Vector3)Convert(v, typeof(Vector3), null);
 			if (e.TryGetProperty("rotation", out v)) t.pRot = (Quaternion)Convert(v, typeof(Quaternion), null);
@@ -145,7 +139,6 @@ namespace UnityEngine
 			if (t == typeof(Vector3)) return new Vector3(F(v, 0, 0), F(v, 1, 0), F(v, 2, 0));
 			if (t == typeof(Quaternion)) return v.GetArrayLength() == 4 ? new Quaternion(F(v, 0, 0), F(v, 1, 0), F(v, 2, 0), F(v, 3, 1)) : Quaternion.Euler(F(v, 0, 0), F(v, 1, 0), F(v, 2, 0));
 			if (t == typeof(Color)) return new Color(F(v, 0, 0), F(v, 1, 0), F(v, 2, 0), F(v, 3, 1));
-			if (t == typeof(Rect)) return new Rect(F(v, 0, 0), F(v, 1, 0), F(v, 2, 0), F(v, 3, 0));
 			if (typeof(Object).IsAssignableFrom(t) && v.ValueKind == JsonValueKind.String) return Reference(v.GetString(), t, aRoot);
 			if (t.IsArray)
 			{
@@ -153,12 +146,6 @@ namespace UnityEngine
 				Array a = Array.CreateInstance(lElem, v.GetArrayLength());
 				for (int i = 0; i < a.Length; i++) a.SetValue(Convert(v[i], lElem, aRoot), i);
 				return a;
-			}
-			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
-			{
-				IList l = (IList)Activator.CreateInstance(t);
-				foreach (JsonElement x in v.EnumerateArray()) l.Add(Convert(x, t.GetGenericArguments()[0], aRoot));
-				return l;
 			}
 			if (v.ValueKind == JsonValueKind.Object)
 			{

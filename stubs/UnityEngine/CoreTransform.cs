@@ -15,9 +15,8 @@ namespace UnityEngine
 		internal readonly List<Transform> pChildren = new List<Transform>();
 
 		public Vector3 localPosition { get { return pPos; } set { pPos = value; } }
-		public Quaternion localRotation { get { return pRot; } set { pRot = value; } }
+		public Quaternion localRotation { set { pRot = value; } }
 		public Vector3 localScale { get { return pScale; } set { pScale = value; } }
-		public Vector3 localEulerAngles { get { return pRot.eulerAngles; } set { pRot = Quaternion.Euler(value); } }
 
 		public Vector3 position
 		{
@@ -29,12 +28,7 @@ namespace UnityEngine
 			get { return pParent == null ? pRot : pParent.rotation * pRot; }
 			set { pRot = pParent == null ? value : Quaternion.Inverse(pParent.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return pParent == null ? pScale : Vector3.Scale(pParent.lossyScale, pScale); } }
-
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -54,14 +48,10 @@ namespace UnityEngine
 
 		// In the object's own axes, as Unity's default Space.Self.
 		public void Translate(Vector3 translation) { position = position + rotation * translation; }
-		public void Rotate(Vector3 eulers) { pRot = pRot * Quaternion.Euler(eulers); }
 
 		public Transform parent { get { return pParent; } set { SetParent(value, true); } }
-		public int childCount { get { return pChildren.Count; } }
-		public Transform GetChild(int index) { return pChildren[index]; }
 		public IEnumerator GetEnumerator() { return pChildren.ToArray().GetEnumerator(); }
 
-		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == pParent) return;

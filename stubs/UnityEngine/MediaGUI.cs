@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperLeft }
 
 	public class GUIStyleState
 	{
@@ -23,7 +23,6 @@ namespace UnityEngine
 		// Texts labelled during the current OnGUI pass; the frame loop clears it before the pass.
 		internal static readonly List<string> pLabels = new List<string>();
 
-		public static void Label(Rect aPosition, string aText) { pLabels.Add(aText); }
 		public static void Label(Rect aPosition, string aText, GUIStyle aStyle) { pLabels.Add(aText); }
 	}
 }
@@ -31,14 +30,10 @@ namespace UnityEngine
 namespace UnityEngine.UI
 {
 	// The files only name this namespace (using UnityEngine.UI); Text keeps it existing.
-	public class Text : Behaviour
-	{
-		public string text = "";
-		public Color color = Color.white;
-	}
+	public class Text : Behaviour { }
 }
 
 namespace UnityEngine.iOS
 {
-	public enum DeviceGeneration { Unknown = 0 }
+	public enum DeviceGeneration { }
 }

@@ -1,5 +1,5 @@
-// Stand-in for Unity's rendering side: Renderer, MeshRenderer, SpriteRenderer, Sprite, Material,
-// MaterialPropertyBlock, Shader, Texture, Texture2D (blank pixels, real PNG), TextMesh.
+// Stand-in for Unity's rendering side: Renderer, MeshRenderer, SpriteRenderer, Material,
+// MaterialPropertyBlock, Texture, Texture2D (blank pixels, real PNG), TextMesh.
 // Nothing is drawn; the art is a blank named placeholder.
 using System;
 using System.Collections.Generic;
@@ -12,9 +12,7 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public string sortingLayerName = "Default";
-		public int sortingOrder;
 		public Material sharedMaterial;
-		MaterialPropertyBlock pBlock;
 		[NonSerialized] Renderer pMaterialOwner;   // the renderer whose own copy sharedMaterial is (a clone makes its own)
 
 		// Like Unity: the first read makes this renderer's own copy of the shared material.
@@ -29,76 +27,38 @@ namespace UnityEngine
 				}
 				return sharedMaterial;
 			}
-			set { sharedMaterial = value; pMaterialOwner = this; }
 		}
 
-		public void SetPropertyBlock(MaterialPropertyBlock aBlock)
-		{
-			pBlock = aBlock == null ? null : new MaterialPropertyBlock(aBlock);
-		}
-
-		public void GetPropertyBlock(MaterialPropertyBlock aDest)
-		{
-			aDest.Clear();
-			if (pBlock != null) aDest.CopyFrom(pBlock);
-		}
+		public void SetPropertyBlock(MaterialPropertyBlock aBlock) { }
 	}
 
 	public class MeshRenderer : Renderer { }
 
 	public class SpriteRenderer : Renderer
 	{
-		public Sprite sprite;
 		public Color color = Color.white;
-	}
-
-	public class Sprite : Object { }
-
-	public class Shader : Object
-	{
-		public static Shader Find(string aName) { return new Shader { name = aName }; }
 	}
 
 	public class Material : Object
 	{
-		public Shader shader;
 		readonly Dictionary<string, object> pValues = new Dictionary<string, object>();
 
 		public Material() { }
-		public Material(Shader aShader) { shader = aShader; name = aShader != null ? aShader.name : ""; }
 		public Material(Material aSource)
 		{
 			name = aSource.name;
-			shader = aSource.shader;
 			foreach (KeyValuePair<string, object> e in aSource.pValues) pValues[e.Key] = e.Value;
 		}
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
 		public void SetColor(string aName, Color aValue) { pValues[aName] = aValue; }
 		public Color GetColor(string aName) { object v; return pValues.TryGetValue(aName, out v) ? (Color)v : Color.white; }
-		public void SetFloat(string aName, float aValue) { pValues[aName] = aValue; }
-		public float GetFloat(string aName) { object v; return pValues.TryGetValue(aName, out v) ? (float)v : 0f; }
-		public void SetTexture(string aName, Texture aValue) { pValues[aName] = aValue; }
-		public Texture GetTexture(string aName) { object v; return pValues.TryGetValue(aName, out v) ? (Texture)v : null; }
 	}
 
 	public class MaterialPropertyBlock
 	{
-		readonly Dictionary<string, object> pValues = new Dictionary<string, object>();
-
-		public MaterialPropertyBlock() { }
-		internal MaterialPropertyBlock(MaterialPropertyBlock aSource) { CopyFrom(aSource); }
-		internal void CopyFrom(MaterialPropertyBlock aSource) { foreach (KeyValuePair<string, object> e in aSource.pValues) pValues[e.Key] = e.Value; }
-
-		public void Clear() { pValues.Clear(); }
-		public void SetTexture(string aName, Texture aValue) { pValues[aName] = aValue; }
-		public Texture GetTexture(string aName) { object v; return pValues.TryGetValue(aName, out v) ? (Texture)v : null; }
-		public void SetColor(string aName, Color aValue) { pValues[aName] = aValue; }
-		public Color GetColor(string aName) { object v; return pValues.TryGetValue(aName, out v) ? (Color)v : Color.clear; }
-		public void SetFloat(string aName, float aValue) { pValues[aName] = aValue; }
-		public float GetFloat(string aName) { object v; return pValues.TryGetValue(aName, out v) ? (float)v : 0f; }
+		public void SetTexture(string aName, Texture aValue) { }
 	}
 
 	public class Texture : Object
@@ -107,7 +67,7 @@ namespace UnityEngine
 		public int height { get; protected set; }
 	}
 
-	public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
 	public class Texture2D : Texture
 	{
@@ -137,7 +97,6 @@ namespace UnityEngine
 		}
 
 		public void Apply() { }
-		public void Apply(bool aUpdateMipmaps, bool aMakeNoLongerReadable = false) { }
 
 		// A plain PNG: 8-bit RGB (RGB24) or RGBA, zlib stored blocks.
 		public byte[] EncodeToPNG()
