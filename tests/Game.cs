@@ -35,6 +35,13 @@ public static class Game
         Player.Frames(150);
     }
 
+    // A player who has done the tutorial (a tutorial run scores nothing).
+    public static void BootPastTutorial()
+    {
+        Boot();
+        clGameRefs.pProfileManager.mSetTutorial(false);
+    }
+
     // The same device and data folder, a new process.
     public static void Restart()
     {

@@ -7,7 +7,7 @@ public class GameOverButtonTests
     // A player past the tutorial on the game-over screen of a run that picked up aItems pickups.
     static clSubGameOver BootToScreen(int aItems)
     {
-        Runs.BootPastTutorial();
+        Game.BootPastTutorial();
         Game.Play();
         return Runs.ToScreen(aItems);
     }

@@ -7,13 +7,6 @@ using Xunit;
 // where the player is, through the pool calls the dispenser makes.
 public static class Runs
 {
-    // A player who has done the tutorial (a tutorial run scores nothing).
-    public static void BootPastTutorial()
-    {
-        Game.Boot();
-        clGameRefs.pProfileManager.mSetTutorial(false);
-    }
-
     public static int MenuIndex()
     {
         return clGameRefs.pMenuManager.pScript.activeSubMenuIndex;
@@ -66,7 +59,7 @@ public class GameOverTests
     [Fact]
     public void ACrashEndsOnTheGameOverScreenCountedUpAndTheBestSurvivesARestart()
     {
-        Runs.BootPastTutorial();
+        Game.BootPastTutorial();
         Game.Play();
         Runs.Place(clGameDefs.cGAME_ELEMENT_ITEM, 0);
         Runs.Place(clGameDefs.cGAME_ELEMENT_HAZARD, 0);
@@ -108,7 +101,7 @@ public class GameOverTests
     // Two game overs through Try again, then the third run: the game is over, the screen not yet up.
     static void ToThirdGameOver()
     {
-        Runs.BootPastTutorial();
+        Game.BootPastTutorial();
         Game.Play();
         Runs.ToScreen(0);
         Game.Tap("TryAgain");

@@ -22,8 +22,7 @@ public class PatternTests
     [Fact]
     public void BuildingSpawnsEachPatternInStepWithTheMetersEasyThenMediumThenHard()
     {
-        Game.Boot();
-        clGameRefs.pProfileManager.mSetTutorial(false);
+        Game.BootPastTutorial();
         clGameRefs.pSceneManager.pScript.mModeBuilding();
         Game.Tap("Play");
         // only the patterns place elements in this run: the dispenser never runs

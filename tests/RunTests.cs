@@ -17,8 +17,7 @@ public class RunTests
     // A profile past its tutorial, then Play on the main menu.
     static void PlayNormal()
     {
-        Game.Boot();
-        clGameRefs.pProfileManager.mSetTutorial(false);
+        Game.BootPastTutorial();
         Game.Tap("Play");
     }
 
