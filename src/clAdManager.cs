@@ -156,8 +156,7 @@ public class clAdManager : MonoBehaviour, IInterstitialAdListener, IBannerAdList
         Appodeal.setAutoCache(Appodeal.INTERSTITIAL, false);
         Appodeal.disableLocationPermissionCheck();
         Appodeal.disableWriteExternalStoragePermissionCheck();
-        // Only interstitial and banner are initialized here.
-        Appodeal.initialize(lAppKey, Appodeal.INTERSTITIAL | Appodeal.BANNER);
+        Appodeal.initialize(lAppKey, Appodeal.INTERSTITIAL | Appodeal.BANNER | Appodeal.REWARDED_VIDEO);
         Appodeal.setBannerAnimation(false);
         Appodeal.setBannerCallbacks(this);
         Appodeal.setInterstitialCallbacks(this);

@@ -135,8 +135,7 @@ public class clAndroidTools : MonoBehaviour
             lIntentObject.Call<AndroidJavaObject>("putExtra", lIntentClass.GetStatic<string>("EXTRA_STREAM"), lUriObject);
             lIntentObject.Call<AndroidJavaObject>("putExtra", lIntentClass.GetStatic<string>("EXTRA_TEXT"), messageTxt);
             lIntentObject.Call<AndroidJavaObject>("putExtra", lIntentClass.GetStatic<string>("EXTRA_SUBJECT"), subjectTxt);
-            // The MIME type given is image/jpeg though the file written is a PNG.
-            lIntentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+            lIntentObject.Call<AndroidJavaObject>("setType", "image/png");
 
             //call the activity object
             AndroidJavaClass lPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");

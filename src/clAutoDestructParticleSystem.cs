@@ -124,8 +124,8 @@ public class clAutoDestructParticleSystem : MonoBehaviour
         for (int i = 0; i < particles.Length; i++)
         {
             particles[i].Init();
-            // Assumes every entry has a particle system with a Renderer when overrideLayer is set.
-            if (overrideLayer) particles[i].particleSystem.GetComponent<Renderer>().sortingLayerName = sortingLayerName;
+            // An entry without a particle system is left disabled by Init and gets no layer.
+            if (overrideLayer && particles[i].particleSystem != null) particles[i].particleSystem.GetComponent<Renderer>().sortingLayerName = sortingLayerName;
         }
     }
     // The code that causes the particle system to be destroyed.  

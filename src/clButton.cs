@@ -187,6 +187,10 @@ public class clButton : MonoBehaviour
                             mSetInputControl(enControlState.Null);
                         }
                     }
+                    if (lTouch.phase == TouchPhase.Canceled)
+                    {
+                        mSetInputControl(enControlState.Null);
+                    }
                     if (lTouch.phase == TouchPhase.Ended)
                     {
                         if (mPointInArea(lTouch.position))

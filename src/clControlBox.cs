@@ -164,7 +164,7 @@ public class clControlBox
                             case enControlButton.RegionUp:
                                 if (clGeoFunctions.mPointInRect(lTouch.position, pRegion.pUp))
                                 {
-                                    aTouchPos = Input.mousePosition;
+                                    aTouchPos = lTouch.position;
                                     return true;
                                 }
                                 break;
@@ -206,7 +206,7 @@ public class clControlBox
     //---
     public bool mIsControlUp(enControlButton aID)
     {
-        bool lIsDown = true;
+        bool lIsDown = false;
 
         if (pEnabled)
         {
@@ -225,13 +225,13 @@ public class clControlBox
                                 case enControlButton.RegionDown:
                                     if (clGeoFunctions.mPointInRect(lTouch.position, pRegion.pDown))
                                     {
-                                        return false;
+                                        return true;
                                     }
                                     break;
                                 case enControlButton.RegionUp:
                                     if (clGeoFunctions.mPointInRect(lTouch.position, pRegion.pUp))
                                     {
-                                        return false;
+                                        return true;
                                     }
                                     break;
                             }

@@ -291,7 +291,7 @@ public class clEngine : MonoBehaviour
         goPlayer.transform.parent = this.transform;
         // The ragdoll spawns at the player's pose, so the crash looks continuous.
         goPlayer.transform.position = pPlayer.transform.position;
-        goPlayer.transform.localRotation = pPlayer.transform.rotation;
+        goPlayer.transform.rotation = pPlayer.transform.rotation;
     }
 
 

@@ -120,8 +120,8 @@ public class clHUD : MonoBehaviour
 
 	private void Start ()
 	{
-		// Aspect is width/height in portrait, e.g. 9/16 = 0.5625 lands in index 5. Values between
-		// the bands fall back to index 0.
+		// Aspect is width/height in portrait, e.g. 9/16 = 0.5625 lands in index 5, as does anything
+		// narrower. Values between the bands fall back to index 0.
 		float lxd = clGameRefs.pMainCamera.pScript.pCamera.aspect;
 		int lxpARIdx = 0;
 		
@@ -150,7 +150,7 @@ public class clHUD : MonoBehaviour
 							lxpARIdx = 4; // 18:10
 						}
 						else
-							if (lxd >= 0.56f && lxd <= 0.57f)
+							if (lxd <= 0.57f)
 							{
 								lxpARIdx = 5; // 16:9
 							}

@@ -130,7 +130,7 @@ public class clPlayer : MonoBehaviour
 			{
 				pControlBox.mEnabled(true);
 				// Carries the overshoot past the end into Fallback, so the timing has no jump.
-				pSceneTime = lxd - 1.0f;
+				pSceneTime = pSceneTime - 0.5f;
 				pSceneCtrl = enSceneCtrl.Fallback;
 			}
 			break;

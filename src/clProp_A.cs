@@ -9,10 +9,11 @@ public class clProp_A : clProp
 	private float pTime;
 
 	/// <summary>
-	/// pTime is not reset here, so a reused prop keeps its old timer and skips the rise.
+	/// pTime restarts here, so a reused prop rises again.
 	/// </summary>
 	public override void mDefaults(int aType, int aID, Vector3 aPosition)
 	{
+		pTime = 0;
 		pType = aType;
 		pID = aID;
 		pTransform.localPosition = aPosition;

@@ -801,6 +801,7 @@ public class clSubGameOver : clSubMenu
 
     public void NTF_FREE_COINS_BTN()
     {
+        clGameRefs.pAdManager.mShowVideoReward();
     }
     public void KillIncentivisedPopup()
     {

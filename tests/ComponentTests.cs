@@ -161,7 +161,34 @@ public class ComponentTests
         Assert.True(lSystems[1].enableEmission);
         Player.Frames(40);
         Assert.True(lObject == null);
+
+        // a layer override skips an entry with no system and still sets the others
+        clAutoDestructParticleSystem lLayered = Placed<clAutoDestructParticleSystem>("Layered", a =>
+        {
+            a.overrideLayer = true;
+            a.sortingLayerName = "Front";
+            a.particles = new clParticleData[2];
+            a.particles[1].particleSystem = a.gameObject.AddComponent<ParticleSystem>();
+            a.gameObject.AddComponent<MeshRenderer>();
+        });
+        Assert.Equal("Front", lLayered.GetComponent<Renderer>().sortingLayerName);
         Game.NoErrors();
+    }
+
+    [Fact]
+    public void TheControlBoxReportsAnUpOnlyOnTheFrameAFingerLiftsInItsRegion()
+    {
+        Player.Reset();
+        clControlBox lBox = new clControlBox();
+        lBox.mEnabled(true);
+        Assert.False(lBox.mIsControlUp(clControlBox.enControlButton.RegionDown));
+        Player.Press(384, 300);
+        Player.Frame();
+        Assert.False(lBox.mIsControlUp(clControlBox.enControlButton.RegionDown));
+        Player.Release();
+        Assert.True(lBox.mIsControlUp(clControlBox.enControlButton.RegionDown));
+        Player.Frame();
+        Assert.False(lBox.mIsControlUp(clControlBox.enControlButton.RegionDown));
     }
 
     [Fact]
@@ -318,7 +345,7 @@ public class ComponentTests
         clAndroidTools.ShareScreenshot(new Texture2D(4, 4), "Message", "Subject");
         string lFile = Directory.GetFiles(Application.persistentDataPath, "*.png").Single();
         Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(lFile).Take(4));
-        Assert.True(Game.Logged("Android: startActivity Intent { act=android.intent.action.SEND typ=image/jpeg extras={"
+        Assert.True(Game.Logged("Android: startActivity Intent { act=android.intent.action.SEND typ=image/png extras={"
             + "android.intent.extra.STREAM=file://" + lFile + ", android.intent.extra.TEXT=Message, android.intent.extra.SUBJECT=Subject} }"));
     }
 }

@@ -83,8 +83,9 @@ public class GameOverButtonTests
     {
         BootToScreen(1);
         Assert.Null(Game.Find("Unlock"));
-        clGameRefs.pAdManager.onRewardedVideoFinished(0, "");
-        clGameRefs.pAdManager.onRewardedVideoClosed(true);
+        // the rewarded video is loaded from the start, and its button plays it to the end
+        Game.Tap("FreeCoins");
+        Assert.True(Game.Logged("Appodeal: rewarded video shown"));
         Player.Frame();
         Assert.Equal(250, clGameRefs.pProfileManager.mGetShopTokens());
         Game.Tap("OK");

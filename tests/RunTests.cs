@@ -50,6 +50,18 @@ public class RunTests
     }
 
     [Fact]
+    public void OnAScreenNarrowerThan16By9TheHudTakesThe16By9Places()
+    {
+        Game.Boot(null, () => { Screen.width = 720; Screen.height = 1440; });
+        clGameRefs.pProfileManager.mSetTutorial(false);
+        Game.Play();
+
+        Assert.Equal(-2.55f, clGameRefs.pHUD.pScript.pPoints.pTransform.position.x, 3);
+        Assert.Equal(2.12f, clGameRefs.pHUD.pScript.pTokens.pTransform.position.x, 3);
+        Game.NoErrors();
+    }
+
+    [Fact]
     public void ElementsScrollAtTheGameSpeedAndAreReusedOncePastTheEnd()
     {
         PlayNormal();
