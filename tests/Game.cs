@@ -36,9 +36,9 @@ public static class Game
     }
 
     // A player who has done the tutorial (a tutorial run scores nothing).
-    public static void BootPastTutorial()
+    public static void BootPastTutorial(Action aSetup = null)
     {
-        Boot();
+        Boot(null, aSetup);
         clGameRefs.pProfileManager.mSetTutorial(false);
     }
 

@@ -52,8 +52,7 @@ public class RunTests
     [Fact]
     public void OnAScreenNarrowerThan16By9TheHudTakesThe16By9Places()
     {
-        Game.Boot(null, () => { Screen.width = 720; Screen.height = 1440; });
-        clGameRefs.pProfileManager.mSetTutorial(false);
+        Game.BootPastTutorial(() => { Screen.width = 720; Screen.height = 1440; });
         Game.Play();
 
         Assert.Equal(-2.55f, clGameRefs.pHUD.pScript.pPoints.pTransform.position.x, 3);
