@@ -52,11 +52,8 @@ public class clPlayer : MonoBehaviour
 #endregion
 #region Constants
 	private const float cMOVE_MULTIPLY_FACTOR				= 16.0f;
-	/// <summary>
-	/// Despite the names, X is clamped to the range [-27, 9].
-	/// </summary>
-	private const float cMOVE_LIMIT_POSITION_TOP_RIGHT		= -27.0f;
-	private const float cMOVE_LIMIT_POSITION_BOTTOM_LEFT	= 9.0f;
+	private const float cMOVE_LIMIT_POSITION_MIN_X			= -27.0f;
+	private const float cMOVE_LIMIT_POSITION_MAX_X			= 9.0f;
 	
 	/// <summary>
 	/// Yaw in degrees = pSpeed × 1333 × frame time. For example, pSpeed 0.5 at 60 fps gives about
@@ -80,7 +77,12 @@ public class clPlayer : MonoBehaviour
 	/// <summary>
 	/// Turn sounds are cycled in this order, and the index wraps at the end.
 	/// </summary>
-	private readonly int[] cSOUNDTURN						= new int[] { 9, 10, 11, 9, 11, 10, 9, 11, 9, 10, 11, 9, 10 };
+	private readonly int[] cSOUNDTURN						= new int[] {
+		clGameDefs.cSOUND_PLAYER_SLIDE_TURN_1, clGameDefs.cSOUND_PLAYER_SLIDE_TURN_2, clGameDefs.cSOUND_PLAYER_SLIDE_TURN_3,
+		clGameDefs.cSOUND_PLAYER_SLIDE_TURN_1, clGameDefs.cSOUND_PLAYER_SLIDE_TURN_3, clGameDefs.cSOUND_PLAYER_SLIDE_TURN_2,
+		clGameDefs.cSOUND_PLAYER_SLIDE_TURN_1, clGameDefs.cSOUND_PLAYER_SLIDE_TURN_3, clGameDefs.cSOUND_PLAYER_SLIDE_TURN_1,
+		clGameDefs.cSOUND_PLAYER_SLIDE_TURN_2, clGameDefs.cSOUND_PLAYER_SLIDE_TURN_3, clGameDefs.cSOUND_PLAYER_SLIDE_TURN_1,
+		clGameDefs.cSOUND_PLAYER_SLIDE_TURN_2 };
 	private float pTrailTime;
 #endregion
 #region PublicVariables
@@ -104,8 +106,8 @@ public class clPlayer : MonoBehaviour
 	private void mSpeedDecay()
 	{
 		pDecay.pTime += Time.deltaTime;
-		float lxd = (pDecay.pTime / cDECAY_TIME_DURATION);
-		pSpeed = Mathf.SmoothStep(pDecay.pSpeed, 0.0f, lxd);
+		float lProgress = (pDecay.pTime / cDECAY_TIME_DURATION);
+		pSpeed = Mathf.SmoothStep(pDecay.pSpeed, 0.0f, lProgress);
 	}
 
 	/// <summary>
@@ -119,14 +121,14 @@ public class clPlayer : MonoBehaviour
 		{
 		case enSceneCtrl.Enter:
 			pSceneTime += Time.deltaTime;
-			float lxd = (pSceneTime / 0.5f);
-			float lyd = Mathf.SmoothStep(-12.0f, -6.0f, lxd);
-			float lzd = Mathf.SmoothStep(0.0f, 1.2f, lxd);
-			float lwd = Mathf.SmoothStep(0.0f, -20.0f, lxd);
-			pTransform.position = new Vector3(pTransform.position.x, pTransform.position.y, lyd);
-			pMesh.localPosition = new Vector3(pMesh.localPosition.x, lzd, pMesh.localPosition.z);
-			pMesh.localRotation = Quaternion.Euler(lwd, 0.0f, 0.0f);
-			if (lxd >= 1)
+			float lProgress = (pSceneTime / 0.5f);
+			float lPosZ = Mathf.SmoothStep(-12.0f, -6.0f, lProgress);
+			float lMeshY = Mathf.SmoothStep(0.0f, 1.2f, lProgress);
+			float lTilt = Mathf.SmoothStep(0.0f, -20.0f, lProgress);
+			pTransform.position = new Vector3(pTransform.position.x, pTransform.position.y, lPosZ);
+			pMesh.localPosition = new Vector3(pMesh.localPosition.x, lMeshY, pMesh.localPosition.z);
+			pMesh.localRotation = Quaternion.Euler(lTilt, 0.0f, 0.0f);
+			if (lProgress >= 1)
 			{
 				pControlBox.mEnabled(true);
 				// Carries the overshoot past the end into Fallback, so the timing has no jump.
@@ -136,25 +138,25 @@ public class clPlayer : MonoBehaviour
 			break;
 		case enSceneCtrl.Fallback:
 			pSceneTime += Time.deltaTime;
-			float lxdB = (pSceneTime / 2.0f);
-			float lydB = Mathf.SmoothStep(-6.0f, -10.0f, lxdB);
-			pTransform.position = new Vector3(pTransform.position.x, pTransform.position.y, lydB);
+			float lFallbackProgress = (pSceneTime / 2.0f);
+			float lFallbackPosZ = Mathf.SmoothStep(-6.0f, -10.0f, lFallbackProgress);
+			pTransform.position = new Vector3(pTransform.position.x, pTransform.position.y, lFallbackPosZ);
 		
-			lxd = (pSceneTime / 0.5f);
-			lzd = Mathf.SmoothStep(1.2f, 0.0f, lxd);
-			lwd = Mathf.SmoothStep(-20.0f, 0.0f, lxd);
-			pMesh.localPosition = new Vector3(pMesh.localPosition.x, lzd, pMesh.localPosition.z);
-			pMesh.localRotation = Quaternion.Euler(lwd, 0.0f, 0.0f);
+			lProgress = (pSceneTime / 0.5f);
+			lMeshY = Mathf.SmoothStep(1.2f, 0.0f, lProgress);
+			lTilt = Mathf.SmoothStep(-20.0f, 0.0f, lProgress);
+			pMesh.localPosition = new Vector3(pMesh.localPosition.x, lMeshY, pMesh.localPosition.z);
+			pMesh.localRotation = Quaternion.Euler(lTilt, 0.0f, 0.0f);
 
 			// The landing sounds fire once, 0.25 s into Fallback.
-			if (lxd >= 0.5f && !pPlaySoundLanding)
+			if (lProgress >= 0.5f && !pPlaySoundLanding)
 			{
 				pPlaySoundLanding = true;
-                clGameRefs.pSoundManager.mPlaySound(7);
-				clGameRefs.pSoundManager.mPlaySound(8, true);
+                clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_PLAYER_LANDING);
+				clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_PLAYER_SLIDE_MAIN, true);
 			}
 			
-			if (lxdB >= 1)
+			if (lFallbackProgress >= 1)
 			{
 				pSceneTime = 0;
 				pPrgCtrl = enPrgCtrl.Action;
@@ -195,10 +197,10 @@ public class clPlayer : MonoBehaviour
 					pSpeed = pTouchSrcX - v.x;
 
 					// The sound
-					float lxd = Mathf.Abs(pSoundTurn.pPosX - v.x);
+					float lDistance = Mathf.Abs(pSoundTurn.pPosX - v.x);
 					// A turn sound plays after the finger moves more than 1 unit from the last
 					// sound point. It re-arms only after 1 s and more than 0.5 units of travel.
-					if (pSoundTurn.pEnabled == false && lxd > 1.0f)
+					if (pSoundTurn.pEnabled == false && lDistance > 1.0f)
 					{
 						pSoundTurn.pDelay = 0.0f;
 						clGameRefs.pSoundManager.mPlaySound(cSOUNDTURN[pSoundTurn.pIdx]);
@@ -216,7 +218,7 @@ public class clPlayer : MonoBehaviour
 						pSoundTurn.pDelay += Time.deltaTime;
 					}
 					
-					if (pSoundTurn.pEnabled == true && pSoundTurn.pDelay > 1.0f && lxd > 0.5f)
+					if (pSoundTurn.pEnabled == true && pSoundTurn.pDelay > 1.0f && lDistance > 0.5f)
 					{
 						pSoundTurn.pDelay = 0.0f;
 						pSoundTurn.pEnabled = false;
@@ -252,22 +254,22 @@ public class clPlayer : MonoBehaviour
 	private void mMove()
 	{
 		// Example: pSpeed 0.5 × 16 at 60 fps moves about 0.133 units per frame.
-		float lxd = pSpeed * cMOVE_MULTIPLY_FACTOR * Time.deltaTime;
-		float lydMoveX = pTransform.position.x + lxd;				// This is the position that the player will move to
-		if (lydMoveX > cMOVE_LIMIT_POSITION_BOTTOM_LEFT)
+		float lMoveX = pSpeed * cMOVE_MULTIPLY_FACTOR * Time.deltaTime;
+		float lTargetX = pTransform.position.x + lMoveX;				// This is the position that the player will move to
+		if (lTargetX > cMOVE_LIMIT_POSITION_MAX_X)
 		{
 			// At a limit the drag origin is reset to the current touch, so moving back responds at
 			// once without first undoing the overshoot.
 			pTouchSrcX = pCamera.ScreenToWorldPoint(pTouchPos).x;
-			lydMoveX = cMOVE_LIMIT_POSITION_BOTTOM_LEFT;
+			lTargetX = cMOVE_LIMIT_POSITION_MAX_X;
 		}
-		if (lydMoveX < cMOVE_LIMIT_POSITION_TOP_RIGHT)
+		if (lTargetX < cMOVE_LIMIT_POSITION_MIN_X)
 		{
 			pTouchSrcX = pCamera.ScreenToWorldPoint(pTouchPos).x;
-			lydMoveX = cMOVE_LIMIT_POSITION_TOP_RIGHT;
+			lTargetX = cMOVE_LIMIT_POSITION_MIN_X;
 		}
 		
-		pTransform.position = new Vector3(lydMoveX, pTransform.position.y, pTransform.position.z);
+		pTransform.position = new Vector3(lTargetX, pTransform.position.y, pTransform.position.z);
 	}
 
 	/// <summary>
@@ -275,15 +277,15 @@ public class clPlayer : MonoBehaviour
 	/// </summary>
 	private void mRotate()
 	{
-		float lxd = pSpeed * cROTATION_MULTIPLY_FACTOR * Time.deltaTime;
-		pTransform.rotation = Quaternion.Euler(0.0f, lxd, 0.0f);
+		float lYaw = pSpeed * cROTATION_MULTIPLY_FACTOR * Time.deltaTime;
+		pTransform.rotation = Quaternion.Euler(0.0f, lYaw, 0.0f);
 	}
 
 	private void mSetDeath()
 	{
 		clGameRefs.pSoundManager.mStopSound();
-		clGameRefs.pSoundManager.mPlaySound(5);
-		clGameRefs.pSoundManager.mPlaySound(1);
+		clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_PLAYER_CRASH);
+		clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_PLAYER_HURT);
 		// Disabling the collider and controls stops further triggers and input after the crash.
 		pCollider.enabled = false;
 		pControlBox.mEnabled(false);
@@ -297,8 +299,8 @@ public class clPlayer : MonoBehaviour
 	/// </summary>
 	public void mEnabled(bool aEnabled)
 	{
-		clGameRefs.pSoundManager.mPlaySound(6);
-		clGameRefs.pSoundManager.mPlaySound(2);
+		clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_OPEN_DOOR);
+		clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_WHOOSH);
 		pTrail.gameObject.SetActive(true);
 		pEnabled = aEnabled;
 	}
@@ -339,9 +341,9 @@ public class clPlayer : MonoBehaviour
 				pTrailTime += Time.deltaTime;
 				// After a crash the trail offset eases from -1 to 0 over 0.5 s. Then the state
 				// becomes Null and Update does nothing further.
-				float lyd = (pTrailTime/0.5f);
-				pTrail.offset = Mathf.SmoothStep(-1.0f, 0.0f, lyd);
-				if (lyd >= 1)
+				float lProgress = (pTrailTime/0.5f);
+				pTrail.offset = Mathf.SmoothStep(-1.0f, 0.0f, lProgress);
+				if (lProgress >= 1)
 				{
 					pTrail.gameObject.SetActive(false);
 					pPrgCtrl = enPrgCtrl.Null;
