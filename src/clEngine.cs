@@ -92,8 +92,8 @@ public class clEngine : MonoBehaviour
 		switch (pPrgCtrl)
 		{
             case enPrgCtrl.Start:
-                // pTime is carried into Action without being reset after the handoff at 85. The
-                // speed ramp there therefore restarts from zero seconds.
+                // pTime is reset at the handoff, so the speed ramp in Action starts from zero
+                // seconds.
                 pTime += Time.deltaTime;
                 if(pTime >= 1)
                 {
@@ -286,12 +286,12 @@ public class clEngine : MonoBehaviour
         // The ragdoll prefab name comes from the player prefab name with "Player" replaced by
         // "Ragdoll".
         string path = clGameDefs.cPREFAB_PLAYER_NAME.Replace("Player", "Ragdoll");
-        GameObject goPlayer = (GameObject)GameObject.Instantiate(Resources.Load("Game/" + path));
-        goPlayer.name = "Ragdoll";
-        goPlayer.transform.parent = this.transform;
+        GameObject goRagdoll = (GameObject)GameObject.Instantiate(Resources.Load("Game/" + path));
+        goRagdoll.name = "Ragdoll";
+        goRagdoll.transform.parent = this.transform;
         // The ragdoll spawns at the player's pose, so the crash looks continuous.
-        goPlayer.transform.position = pPlayer.transform.position;
-        goPlayer.transform.rotation = pPlayer.transform.rotation;
+        goRagdoll.transform.position = pPlayer.transform.position;
+        goRagdoll.transform.rotation = pPlayer.transform.rotation;
     }
 
 
@@ -377,9 +377,7 @@ public class clEngine : MonoBehaviour
             pTime += Time.deltaTime;
             float acc = pTime / 1.0f;
 
-            // The 40 here matches cGAME_SPEED_DEFAULT, but it is a separate literal, so changing
-            // the constant does not change the tutorial speed.
-            clGameData.pGame.pSpeed = Mathf.SmoothStep(0, 40.0f, acc);
+            clGameData.pGame.pSpeed = Mathf.SmoothStep(0, clGameDefs.cGAME_SPEED_DEFAULT, acc);
         }
     }
 }
