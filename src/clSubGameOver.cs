@@ -315,19 +315,19 @@ public class clSubGameOver : clSubMenu
             {
                 if (pDataDesc[currentFieldIndex] != null)
                 {
-                    clMenuScaler temp = pDataDesc[currentFieldIndex].gameObject.GetComponent<clMenuScaler>();
-                    if (temp != null)
+                    clMenuScaler scaler = pDataDesc[currentFieldIndex].gameObject.GetComponent<clMenuScaler>();
+                    if (scaler != null)
                     {
-                        temp.ScaleIn();
+                        scaler.ScaleIn();
                     }
                 }
 
                 if (pDataValues[currentFieldIndex] != null)
                 {
-                    clMenuScaler temp = pDataValues[currentFieldIndex].gameObject.GetComponent<clMenuScaler>();
-                    if (temp != null)
+                    clMenuScaler scaler = pDataValues[currentFieldIndex].gameObject.GetComponent<clMenuScaler>();
+                    if (scaler != null)
                     {
-                        temp.ScaleIn();
+                        scaler.ScaleIn();
                     }
                 }
 
@@ -360,7 +360,7 @@ public class clSubGameOver : clSubMenu
                 // The tick sound plays on every second step only.
                 if (soundCounterFlipState)
                 {
-                    clGameRefs.pSoundManager.mPlaySound(14);
+                    clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_POINTS);
                 }
                 soundCounterFlipState = !soundCounterFlipState;
 
@@ -375,24 +375,24 @@ public class clSubGameOver : clSubMenu
 
                     if (pDataDesc[currentFieldIndex] != null)
                     {
-                        clMenuScaler temp = pDataDesc[currentFieldIndex].gameObject.GetComponent<clMenuScaler>();
-                        if (temp != null)
+                        clMenuScaler scaler = pDataDesc[currentFieldIndex].gameObject.GetComponent<clMenuScaler>();
+                        if (scaler != null)
                         {
-                            temp.ScaleOut();
+                            scaler.ScaleOut();
                         }
                     }
                     if (pDataValues[currentFieldIndex] != null)
                     {
-                        clMenuScaler temp = pDataValues[currentFieldIndex].gameObject.GetComponent<clMenuScaler>();
-                        if (temp != null)
+                        clMenuScaler scaler = pDataValues[currentFieldIndex].gameObject.GetComponent<clMenuScaler>();
+                        if (scaler != null)
                         {
-                            temp.SetScaledOut();
+                            scaler.SetScaledOut();
                         }
                     }
                     // The new-best sound plays only when the best-score field finishes.
                     if (currentFieldIndex == DV_TOTAL_SCORE && pScore.pNewBest)
                     {
-                        clGameRefs.pSoundManager.mPlaySound(15);
+                        clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_HIGHSCORE);
                     }
                     currentState = STATE_SETUP_NEXT_BANG_FIELD;
                 }
@@ -625,18 +625,18 @@ public class clSubGameOver : clSubMenu
             {
                 if (pDataDesc[i] != null)
                 {
-                    clMenuScaler temp = pDataDesc[i].gameObject.GetComponent<clMenuScaler>();
-                    if (temp != null)
+                    clMenuScaler scaler = pDataDesc[i].gameObject.GetComponent<clMenuScaler>();
+                    if (scaler != null)
                     {
-                        temp.ScaleOut();
+                        scaler.ScaleOut();
                     }
                 }
                 if (pDataValues[i] != null)
                 {
-                    clMenuScaler temp = pDataValues[i].gameObject.GetComponent<clMenuScaler>();
-                    if (temp != null)
+                    clMenuScaler scaler = pDataValues[i].gameObject.GetComponent<clMenuScaler>();
+                    if (scaler != null)
                     {
-                        temp.SetScaledOut();
+                        scaler.SetScaledOut();
                     }
                 }
                 pDataValues[i].text = clAuxFunctions.mFormatValue(dataTargetValues[i]);
@@ -756,7 +756,6 @@ public class clSubGameOver : clSubMenu
                     MeshRenderer[] allMesh = pUnlockRandomPivot.GetComponentsInChildren<MeshRenderer>();
                     for (int i = 0; i < allMesh.Length; i++)
                     {
-                        Material mat = allMesh[i].material;
                         iTween.ColorTo(allMesh[i].gameObject, new Color(154f / 255f, 154f / 255f, 154f / 255f), 0.1f);
                     }
                 }
@@ -774,7 +773,6 @@ public class clSubGameOver : clSubMenu
                     MeshRenderer[] allMesh = pUnlockRandomPivot.GetComponentsInChildren<MeshRenderer>();
                     for (int i = 0; i < allMesh.Length; i++)
                     {
-                        Material mat = allMesh[i].material;
                         iTween.ColorTo(allMesh[i].gameObject, Color.white, 0.1f);
                     }
                 }
@@ -931,14 +929,14 @@ this.shareFrame.gameObject.SetActive(false);
         // plus the name.
         if (aParticle.Length > 0)
         {
-            string rtPath = "Particles/PAR_" + aParticle;
-            GameObject tempP = (GameObject)GameObject.Instantiate(Resources.Load(rtPath));
+            string path = "Particles/PAR_" + aParticle;
+            GameObject particleObject = (GameObject)GameObject.Instantiate(Resources.Load(path));
 
-            if (tempP != null)
+            if (particleObject != null)
             {
-                tempP.name = aParticle;
-                tempP.transform.parent = theParent;
-                tempP.transform.localPosition = aPosition;
+                particleObject.name = aParticle;
+                particleObject.transform.parent = theParent;
+                particleObject.transform.localPosition = aPosition;
             }
         }
     }
