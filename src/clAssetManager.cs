@@ -153,16 +153,16 @@ public class clAssetManager : MonoBehaviour
 		switch (this.pCacheIndex)
 		{
 			case 0:
-				this.mCreateAssetCache(clGameDefs.cGAME_ELEMENT_ENEMY, 0, 2, clEnemyDefs.cASSET_PATH, clEnemyDefs.cTYPES_DEF, 1, true);
+				this.mCreateAssetCache(clGameDefs.cGAME_ELEMENT_ENEMY, 0, clEnemyDefs.cTYPE_COUNT, clEnemyDefs.cASSET_PATH, clEnemyDefs.cTYPES_DEF, 1, true);
 				break;
 			case 1:
-				this.mCreateAssetCache(clGameDefs.cGAME_ELEMENT_HAZARD, 0, 13, clHazardDefs.cASSET_PATH, clHazardDefs.cTYPES_DEF, 1, true);
+				this.mCreateAssetCache(clGameDefs.cGAME_ELEMENT_HAZARD, 0, clHazardDefs.cTYPE_COUNT, clHazardDefs.cASSET_PATH, clHazardDefs.cTYPES_DEF, 1, true);
 				break;
 			case 2:
-				this.mCreateAssetCache(clGameDefs.cGAME_ELEMENT_ITEM, 0, 3, clItemDefs.cASSET_PATH, clItemDefs.cTYPES_DEF, 1, true);
+				this.mCreateAssetCache(clGameDefs.cGAME_ELEMENT_ITEM, 0, clItemDefs.cTYPE_COUNT, clItemDefs.cASSET_PATH, clItemDefs.cTYPES_DEF, 1, true);
 				break;
 			case 3:
-				this.mCreateAssetCache(clGameDefs.cGAME_ELEMENT_PROP, 0, 1, clPropDefs.cASSET_PATH, clPropDefs.cTYPES_DEF, 1, true);
+				this.mCreateAssetCache(clGameDefs.cGAME_ELEMENT_PROP, 0, clPropDefs.cTYPE_COUNT, clPropDefs.cASSET_PATH, clPropDefs.cTYPES_DEF, 1, true);
 				break;
 		}
 
