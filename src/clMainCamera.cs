@@ -63,7 +63,7 @@ public class clMainCamera : MonoBehaviour
 	private void Awake()
 	{
 		// Caps the frame rate at 60 for the whole application, not only for this camera.
-		Application.targetFrameRate = 60;
+		Application.targetFrameRate = clGameDefs.cTARGET_FRAME_RATE;
 		
 		pTransform = transform;
 		
