@@ -46,16 +46,13 @@ public class clMenuCamera : MonoBehaviour
 		// pCamera is set here, before Start, because clPlayer.Start reads it through clGameRefs.
 		pCamera = GetComponent<Camera>();
 
-		GameObject lCamera24 = GameObject.Find("MenuCamera");
+		GameObject lCamera = GameObject.Find("MenuCamera");
 		clGameRefs.pMenuCamera = new clGenericHolder<clMenuCamera>();
-		clGameRefs.pMenuCamera.mAssign(ref lCamera24);
+		clGameRefs.pMenuCamera.mAssign(ref lCamera);
 	}
 	
 	private void Start()
 	{
-		float lxd = pCamera.aspect / 0.7496617f;		// We want it to be 1.0 in 4:3 and 2.0 in 16:9		
-        lxd = (lxd - 1) * 2;							// Normalize it
-
 		mSetViewSize();
 	}
 	
