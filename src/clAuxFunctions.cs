@@ -41,14 +41,13 @@ public class clAuxFunctions
     }
     public static float mGetSignedAngleOn2DPlane(Quaternion aRotationA, Quaternion aRotationB)
     {
-        Vector3 lAngleA = aRotationA * Vector3.forward;
-        Vector3 lAngleB = aRotationB * Vector3.forward;
+        Vector3 lDirectionA = aRotationA * Vector3.forward;
+        Vector3 lDirectionB = aRotationB * Vector3.forward;
         // Heading on the x-z plane, in degrees, measured from +z toward +x.
-        float lX = Mathf.Atan2(lAngleA.x, lAngleA.z) * 180 / Mathf.PI;
-        float lY = Mathf.Atan2(lAngleB.x, lAngleB.z) * 180 / Mathf.PI;
+        float lHeadingA = Mathf.Atan2(lDirectionA.x, lDirectionA.z) * 180 / Mathf.PI;
+        float lHeadingB = Mathf.Atan2(lDirectionB.x, lDirectionB.z) * 180 / Mathf.PI;
         // DeltaAngle wraps the result to -180..180, so 170 and -170 give 20, not -340.
-        float lZ = Mathf.DeltaAngle(lX,lY);
-        return lZ;
+        return Mathf.DeltaAngle(lHeadingA,lHeadingB);
     }
     public static bool mRaycast(    Vector3 aPosition
                                   , float   aDistance
@@ -66,9 +65,9 @@ public class clAuxFunctions
     }
     public static void mSetTextureOnSpriteRenderer(Texture2D tex, SpriteRenderer spRenderer)
     {
-        MaterialPropertyBlock aMatBlock = new MaterialPropertyBlock();
-        aMatBlock.SetTexture("_MainTex", tex);
-        spRenderer.SetPropertyBlock(aMatBlock);
+        MaterialPropertyBlock lMatBlock = new MaterialPropertyBlock();
+        lMatBlock.SetTexture("_MainTex", tex);
+        spRenderer.SetPropertyBlock(lMatBlock);
     }
     //------------------
     // String Helpers
@@ -197,9 +196,9 @@ public class clAuxFunctions
     }
     public static string mReverseString(string aString)
     {
-        char[] aCharArray = aString.ToCharArray();
-        Array.Reverse(aCharArray);
-        return new string(aCharArray);
+        char[] lCharArray = aString.ToCharArray();
+        Array.Reverse(lCharArray);
+        return new string(lCharArray);
     }
     //
     // Apple Helpers
