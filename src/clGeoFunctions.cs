@@ -35,13 +35,13 @@ public class clGeoFunctions
     }
 
     //---
-    public static bool mPointInCircle(float pX, float pY, float cX, float cY, float cR)
+    public static bool mPointInCircle(float aPointX, float aPointY, float aCenterX, float aCenterY, float aRadius)
     {
-        float vx = cX - pX;
-        float vy = cY - pY;
+        float vx = aCenterX - aPointX;
+        float vy = aCenterY - aPointY;
         // Comparing squared distances avoids a square root. A point on the circle counts as
         // inside.
-        return ((vx * vx) + (vy * vy) <= (cR * cR));
+        return ((vx * vx) + (vy * vy) <= (aRadius * aRadius));
     }
 
     //---
@@ -60,18 +60,18 @@ public class clGeoFunctions
     {
         // P is inside when it lies on the same side of all three edges, so either winding works. A
         // 0 means P is on that edge's line and matches either side.
-        int o1 = mOrientation(x1, y1, x2, y2, Px, Py);
-        int o2 = mOrientation(x2, y2, x3, y3, Px, Py);
-        if ((o1 * o2) == -1) return false;
-        int o3 = mOrientation(x3, y3, x1, y1, Px, Py);
-        if (o1 == o3 || o3 == 0)
+        int lOrientation12 = mOrientation(x1, y1, x2, y2, Px, Py);
+        int lOrientation23 = mOrientation(x2, y2, x3, y3, Px, Py);
+        if ((lOrientation12 * lOrientation23) == -1) return false;
+        int lOrientation31 = mOrientation(x3, y3, x1, y1, Px, Py);
+        if (lOrientation12 == lOrientation31 || lOrientation31 == 0)
         {
             return true;
         }
         else
-            if (o1 == 0) return (o2 * o3) >= 0;
+            if (lOrientation12 == 0) return (lOrientation23 * lOrientation31) >= 0;
         else
-            if (o2 == 0) return (o1 * o3) >= 0;
+            if (lOrientation23 == 0) return (lOrientation12 * lOrientation31) >= 0;
         else
             return false;
     }
