@@ -214,7 +214,7 @@ public class clMenuColorFader : MonoBehaviour
             case STATE.STATE_FADE_IN:
 				// Advance first, then apply the color, so the final frame shows the full target
 				// value; a return of 1 means it is finished.
-				int complete = interpolator.process();
+				int fadeInComplete = interpolator.process();
 
                 if (!lerpRgb)
                 {
@@ -243,7 +243,7 @@ public class clMenuColorFader : MonoBehaviour
                     }
                 }
 
-                if (complete == 1)
+                if (fadeInComplete == 1)
                 {
                     switch (style)
                     {
@@ -278,7 +278,7 @@ public class clMenuColorFader : MonoBehaviour
                 }
                 break;
             case STATE.STATE_FADE_OUT:
-				int complete2 = interpolator.process();
+				int fadeOutComplete = interpolator.process();
 
                 if (!lerpRgb)
                 {
@@ -304,7 +304,7 @@ public class clMenuColorFader : MonoBehaviour
                     }
                 }
 
-                if (complete2 == 1)
+                if (fadeOutComplete == 1)
                 {
                     switch (style)
                     {
