@@ -57,11 +57,11 @@ public class clHUD : MonoBehaviour
 	private void mMoveIn()
 	{
 		pTime += Time.deltaTime;
-		float lxd = (pTime / 0.25f);
-		float lyd = Mathf.SmoothStep(cPOSITION_Y_OUT, cPOSITION_Y_IN, lxd);
-		pPoints.pTransform.position = new Vector3(pPoints.pTransform.position.x, lyd, pPoints.pTransform.position.z);
-		pTokens.pTransform.position = new Vector3(pTokens.pTransform.position.x, lyd, pTokens.pTransform.position.z);
-		if (lxd >= 1)
+		float lProgress = (pTime / 0.25f);
+		float lPosY = Mathf.SmoothStep(cPOSITION_Y_OUT, cPOSITION_Y_IN, lProgress);
+		pPoints.pTransform.position = new Vector3(pPoints.pTransform.position.x, lPosY, pPoints.pTransform.position.z);
+		pTokens.pTransform.position = new Vector3(pTokens.pTransform.position.x, lPosY, pTokens.pTransform.position.z);
+		if (lProgress >= 1)
 		{
 			pTime = 0;
 			pPrgCtrl = enPrgCtrl.Idle;
@@ -74,11 +74,11 @@ public class clHUD : MonoBehaviour
 	private void mMoveOut()
 	{
 		pTime += Time.deltaTime;
-		float lxd = (pTime / 0.25f);
-		float lyd = Mathf.SmoothStep(cPOSITION_Y_IN, cPOSITION_Y_OUT, lxd);
-		pPoints.pTransform.position = new Vector3(pPoints.pTransform.position.x, lyd, pPoints.pTransform.position.z);
-		pTokens.pTransform.position = new Vector3(pTokens.pTransform.position.x, lyd, pTokens.pTransform.position.z);
-		if (lxd >= 1)
+		float lProgress = (pTime / 0.25f);
+		float lPosY = Mathf.SmoothStep(cPOSITION_Y_IN, cPOSITION_Y_OUT, lProgress);
+		pPoints.pTransform.position = new Vector3(pPoints.pTransform.position.x, lPosY, pPoints.pTransform.position.z);
+		pTokens.pTransform.position = new Vector3(pTokens.pTransform.position.x, lPosY, pTokens.pTransform.position.z);
+		if (lProgress >= 1)
 		{
 			pTime = 0;
 			pPrgCtrl = enPrgCtrl.Idle;
