@@ -122,42 +122,42 @@ public class clHUD : MonoBehaviour
 	{
 		// Aspect is width/height in portrait, e.g. 9/16 = 0.5625 lands in index 5, as does anything
 		// narrower. Values between the bands fall back to index 0.
-		float lxd = clGameRefs.pMainCamera.pScript.pCamera.aspect;
-		int lxpARIdx = 0;
+		float lAspect = clGameRefs.pMainCamera.pScript.pCamera.aspect;
+		int lAspectRatioIdx = 0;
 		
-		if (lxd >= 0.75f)
+		if (lAspect >= 0.75f)
 		{
-			lxpARIdx = 0; // 4:3
+			lAspectRatioIdx = 0; // 4:3
 		}
 		else
-			if (lxd >= 0.66f && lxd <= 0.67f)
+			if (lAspect >= 0.66f && lAspect <= 0.67f)
 			{
-				lxpARIdx = 1; // 3:2
+				lAspectRatioIdx = 1; // 3:2
 			}
 			else
-				if (lxd >= 0.62f && lxd <= 0.63f)
+				if (lAspect >= 0.62f && lAspect <= 0.63f)
 				{
-					lxpARIdx = 2; // 16:10
+					lAspectRatioIdx = 2; // 16:10
 				}
 				else
-					if (lxd >= 0.60f && lxd <= 0.61f)
+					if (lAspect >= 0.60f && lAspect <= 0.61f)
 					{
-						lxpARIdx = 3; // 5:3
+						lAspectRatioIdx = 3; // 5:3
 					}
 					else
-						if (lxd >= 0.58f && lxd <= 0.59f)
+						if (lAspect >= 0.58f && lAspect <= 0.59f)
 						{
-							lxpARIdx = 4; // 18:10
+							lAspectRatioIdx = 4; // 18:10
 						}
 						else
-							if (lxd <= 0.57f)
+							if (lAspect <= 0.57f)
 							{
-								lxpARIdx = 5; // 16:9
+								lAspectRatioIdx = 5; // 16:9
 							}
 		
 		// Starts hidden at the band's X, then switches to In so the counters slide into view.
-		pPoints.pTransform.position = new Vector3(cPOINTS_POSX[lxpARIdx], cPOSITION_Y_OUT, pPoints.pTransform.position.z);
-		pTokens.pTransform.position = new Vector3(cTOKENS_POSX[lxpARIdx], cPOSITION_Y_OUT, pTokens.pTransform.position.z);
+		pPoints.pTransform.position = new Vector3(cPOINTS_POSX[lAspectRatioIdx], cPOSITION_Y_OUT, pPoints.pTransform.position.z);
+		pTokens.pTransform.position = new Vector3(cTOKENS_POSX[lAspectRatioIdx], cPOSITION_Y_OUT, pTokens.pTransform.position.z);
 
 		mUpdateValues();
 		pPrgCtrl = enPrgCtrl.In;
