@@ -23,9 +23,9 @@ public class clHouse : MonoBehaviour
 	/// </summary>
 	private void mAdvance()
 	{
-		float lyd = clGameData.pGame.pSpeed * Time.deltaTime;
+		float lDistance = clGameData.pGame.pSpeed * Time.deltaTime;
 		// Moves along -z by speed × frame time, e.g. 30 units/s at 60 fps moves 0.5 per frame.
-		pTransform.localPosition = new Vector3(pTransform.localPosition.x, pTransform.localPosition.y, pTransform.localPosition.z + -lyd);
+		pTransform.localPosition = new Vector3(pTransform.localPosition.x, pTransform.localPosition.y, pTransform.localPosition.z + -lDistance);
 		// Past -55 on z the object is deactivated. Reactivating it does not reset its position.
 		if (pTransform.localPosition.z < -55)
 		{
