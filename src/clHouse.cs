@@ -27,7 +27,7 @@ public class clHouse : MonoBehaviour
 		// Moves along -z by speed × frame time, e.g. 30 units/s at 60 fps moves 0.5 per frame.
 		pTransform.localPosition = new Vector3(pTransform.localPosition.x, pTransform.localPosition.y, pTransform.localPosition.z + -lDistance);
 		// Past -55 on z the object is deactivated. Reactivating it does not reset its position.
-		if (pTransform.localPosition.z < -55)
+		if (pTransform.localPosition.z < clGameDefs.cELEMENT_EXIT_POSITION_Z)
 		{
 			gameObject.SetActive(false);		// Disable the game object
 		}
