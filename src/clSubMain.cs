@@ -137,7 +137,7 @@ public class clSubMain : clSubMenu
 
         if (clGameRefs.pSoundManager.mGetSoundCapabilities())
         {
-            clGameRefs.pSoundManager.mPlaySound(0);
+            clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_CLICK_TAP);
         }
         else
         {
