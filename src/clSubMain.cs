@@ -207,14 +207,14 @@ public class clSubMain : clSubMenu
     {
         if (aParticle.Length > 0)
         {
-            string rtPath = "Particles/PAR_" + aParticle;
-            GameObject tempP = (GameObject)GameObject.Instantiate(Resources.Load(rtPath));
+            string lParticlePath = "Particles/PAR_" + aParticle;
+            GameObject lParticle = (GameObject)GameObject.Instantiate(Resources.Load(lParticlePath));
 
-            if (tempP != null)
+            if (lParticle != null)
             {
-                tempP.name = aParticle;
-                tempP.transform.parent = theParent;
-                tempP.transform.localPosition = aPosition;
+                lParticle.name = aParticle;
+                lParticle.transform.parent = theParent;
+                lParticle.transform.localPosition = aPosition;
             }
         }
     }
