@@ -47,14 +47,14 @@ public class clButton : MonoBehaviour
     {
         // Mouse and touch positions are screen pixels, so the button must be seen by the menu
         // camera for this conversion to line up.
-        Vector3 Tpoint = pCamera.ScreenToWorldPoint(aPoint);
+        Vector3 lWorldPoint = pCamera.ScreenToWorldPoint(aPoint);
         // OverlapPoint returns a single collider. Where colliders overlap, this button counts only
         // if it is the one returned.
-        Vector2 TWpoint = new Vector2(Tpoint.x, Tpoint.y);
+        Vector2 lWorldPoint2D = new Vector2(lWorldPoint.x, lWorldPoint.y);
 
         // Determine whether a point in 2d space lies inside on a particular collider.
         // Returns true if the point lies on the collider attached to this object.
-        return (GetComponent<Collider2D>() == Physics2D.OverlapPoint(TWpoint));
+        return (GetComponent<Collider2D>() == Physics2D.OverlapPoint(lWorldPoint2D));
     }
 
     //---
