@@ -58,7 +58,7 @@ public class clButton : MonoBehaviour
     }
 
     //---
-    private void mApplySprites()
+    private void mApplyStateScale()
     {
         switch (pControl.pState)
         {
@@ -82,7 +82,7 @@ public class clButton : MonoBehaviour
                 if (pControl.pState != enControlState.Down)
                 {
                     pControl.pState = enControlState.Down;
-                    mApplySprites();
+                    mApplyStateScale();
                     if (mOnEventDown != null)
                     {
                         mOnEventDown();
@@ -97,7 +97,7 @@ public class clButton : MonoBehaviour
                 if (pControl.pState == enControlState.Down)
                 {
                     pControl.pState = enControlState.Up;
-                    mApplySprites();
+                    mApplyStateScale();
                     if (mOnEventUp != null)
                     {
                         mOnEventUp();
@@ -110,7 +110,7 @@ public class clButton : MonoBehaviour
                 break;
             case enControlState.Null:
                 pControl.pState = enControlState.Null;
-                mApplySprites();
+                mApplyStateScale();
                 break;
         }
     }
