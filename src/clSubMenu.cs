@@ -11,10 +11,10 @@ public class clSubMenu : MonoBehaviour
 
     public void AttachShadow()
     {
-        GameObject o = (GameObject)GameObject.Instantiate(clMenuManager.GetInstance().SubMenuShadowPrefab.gameObject);
+        GameObject lShadow = (GameObject)GameObject.Instantiate(clMenuManager.GetInstance().SubMenuShadowPrefab.gameObject);
         // Pushed back along z so the shadow sits behind the menu's sprites.
-        o.transform.position += new Vector3(0, 0, 10); // Fight zFighting
-        this.pShadowInstance = o.GetComponent<clFadeShadow>();
+        lShadow.transform.position += new Vector3(0, 0, 10); // Fight zFighting
+        this.pShadowInstance = lShadow.GetComponent<clFadeShadow>();
     }
 
     public void RemoveShadow()
