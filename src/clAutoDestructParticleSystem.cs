@@ -134,15 +134,15 @@ public class clAutoDestructParticleSystem : MonoBehaviour
     ///</summary>
     void LateUpdate()
 	{
-        bool lFlag = true;
-        // lFlag stays true only if every entry reports dead; an empty array destroys the object on
+        bool lAllDead = true;
+        // lAllDead stays true only if every entry reports dead; an empty array destroys the object on
         // its first LateUpdate.
         for (int i = 0; i < particles.Length; i++)
         {
-            if (particles[i].Process() == true) lFlag = false;
+            if (particles[i].Process() == true) lAllDead = false;
         }
 
-        if (autoDestruct == true && lFlag == true)
+        if (autoDestruct == true && lAllDead == true)
             Destroy(this.gameObject);
     }
     ///<summary>
