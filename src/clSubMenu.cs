@@ -11,7 +11,7 @@ public class clSubMenu : MonoBehaviour
 
     public void AttachShadow()
     {
-        GameObject lShadow = (GameObject)GameObject.Instantiate(clMenuManager.GetInstance().SubMenuShadowPrefab.gameObject);
+        GameObject lShadow = GameObject.Instantiate(clMenuManager.GetInstance().SubMenuShadowPrefab.gameObject);
         // Pushed back along z so the shadow sits behind the menu's sprites.
         lShadow.transform.position += new Vector3(0, 0, 10); // Fight zFighting
         this.pShadowInstance = lShadow.GetComponent<clFadeShadow>();
