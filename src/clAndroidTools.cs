@@ -35,9 +35,7 @@ public class clAndroidTools : MonoBehaviour
 		if(Application.platform == RuntimePlatform.Android)
 		{
 			AndroidJavaClass lPluginClass = new AndroidJavaClass ("com.cyvivel.unityandroidtools.AndroidTools");
-			string lLocaleCode = string.Empty;
-			lLocaleCode = lPluginClass.CallStatic<string> ("mGetLocaleLanguageCode");
-			return lLocaleCode;
+			return lPluginClass.CallStatic<string> ("mGetLocaleLanguageCode");
 		}
 		// Callers get this message as the language code off Android, not an empty string.
 		return "Not on Android Platform when requesting locale";
@@ -48,9 +46,7 @@ public class clAndroidTools : MonoBehaviour
 		if(Application.platform == RuntimePlatform.Android)
 		{
 			AndroidJavaClass lPluginClass = new AndroidJavaClass ("com.cyvivel.unityandroidtools.AndroidTools");
-			string lLocaleCode = string.Empty;
-			lLocaleCode = lPluginClass.CallStatic<string> ("mGetLocaleCountryCode");
-			return lLocaleCode;
+			return lPluginClass.CallStatic<string> ("mGetLocaleCountryCode");
 		}
 		// Callers get this message as the country code off Android, not an empty string.
 		return "Not on Android Platform when requesting locale";
