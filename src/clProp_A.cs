@@ -23,10 +23,10 @@ public class clProp_A : clProp
 
 	private void mAdvance()
 	{
-		float pSpeed = clGameData.pGame.pSpeed * Time.deltaTime;
+		float lDistance = clGameData.pGame.pSpeed * Time.deltaTime;
 		this.pTransform.localPosition = new Vector3(this.pTransform.localPosition.x,
 													this.pTransform.localPosition.y,
-													this.pTransform.localPosition.z + -pSpeed);
+													this.pTransform.localPosition.z + -lDistance);
 		// Past z = -55 the prop deactivates, which frees it for reuse by the pool.
 		if (this.pTransform.localPosition.z < -55.0f)
 		{
@@ -37,11 +37,11 @@ public class clProp_A : clProp
 	private void mShow()
 	{
 		this.pTime += Time.deltaTime;
-		// Rises from y -1 to 1 over 0.25 seconds; SmoothStep clamps once pLerp passes 1.
-		float pLerp = this.pTime / 0.25f;
+		// Rises from y -1 to 1 over 0.25 seconds; SmoothStep clamps once lLerp passes 1.
+		float lLerp = this.pTime / 0.25f;
 		this.pTransform.localPosition = new Vector3(
 													this.pTransform.localPosition.x,
-													Mathf.SmoothStep(-1.0f, 1.0f, pLerp),
+													Mathf.SmoothStep(-1.0f, 1.0f, lLerp),
 													this.pTransform.localPosition.z);
 	}
 
