@@ -99,7 +99,7 @@ public class clMenuManager : MonoBehaviour
     //---
     private void mShowRequested()
     {
-        GameObject lObject = (GameObject)GameObject.Instantiate(pSubMenuPrefabs[pRequested]);
+        GameObject lObject = GameObject.Instantiate(pSubMenuPrefabs[pRequested]);
         pRequested = -1;
 
         pCurrent = lObject.GetComponent<clSubMenu>();

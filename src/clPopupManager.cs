@@ -25,7 +25,7 @@ public class clPopupManager : MonoBehaviour
     //---
     private int mShowPopup(int aType, string aTitle, string aMsg, string aButton, string aNotification)
     {
-        GameObject lObject = (GameObject)GameObject.Instantiate(pPopupPrefabs[aType]);
+        GameObject lObject = GameObject.Instantiate(pPopupPrefabs[aType]);
         clPopup lPopup = lObject.GetComponent<clPopup>();
 
         if (lPopup.pTitle != null)
