@@ -59,7 +59,7 @@ public class clEnemy_A : clEnemy
 
 		// Once the animal is 55 units behind it is switched off rather than destroyed, so it can
 		// be placed again through mDefaults.
-		if (pTransform.localPosition.z < -55.0f)
+		if (pTransform.localPosition.z < clGameDefs.cELEMENT_EXIT_POSITION_Z)
 		{
 			gameObject.SetActive(false);
 		}

@@ -54,7 +54,7 @@ public class clEnemy_B : clEnemy
 		pTransform.localPosition = new Vector3 (pTransform.localPosition.x, pTransform.localPosition.y, pTransform.localPosition.z + -lDistance);
 
 		// Past 55 units behind, the object is switched off so it can be placed again.
-		if (pTransform.localPosition.z < -55.0f)
+		if (pTransform.localPosition.z < clGameDefs.cELEMENT_EXIT_POSITION_Z)
 		{
 			gameObject.SetActive(false);
 		}

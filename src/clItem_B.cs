@@ -28,7 +28,7 @@ public class clItem_B : clItem
 		pTransform.localPosition = new Vector3 (pTransform.localPosition.x, pTransform.localPosition.y, pTransform.localPosition.z + -lDistance);
 
 		// Switched off once 55 units behind, so it can be placed again.
-		if (pTransform.localPosition.z < -55.0f)
+		if (pTransform.localPosition.z < clGameDefs.cELEMENT_EXIT_POSITION_Z)
 		{
 			gameObject.SetActive(false);
 		}

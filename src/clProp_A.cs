@@ -28,7 +28,7 @@ public class clProp_A : clProp
 													this.pTransform.localPosition.y,
 													this.pTransform.localPosition.z + -lDistance);
 		// Past z = -55 the prop deactivates, which frees it for reuse by the pool.
-		if (this.pTransform.localPosition.z < -55.0f)
+		if (this.pTransform.localPosition.z < clGameDefs.cELEMENT_EXIT_POSITION_Z)
 		{
 			gameObject.SetActive(false);
 		}
