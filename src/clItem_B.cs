@@ -13,7 +13,7 @@ public class clItem_B : clItem
 		pID = aID;
 		
 		// The z from aPosition is ignored and the pickup always starts 70 units ahead.
-		pTransform.localPosition = new Vector3(aPosition.x, aPosition.y, 70.0f);
+		pTransform.localPosition = new Vector3(aPosition.x, aPosition.y, clGameDefs.cELEMENT_ENTER_POSITION_Z);
 		pTransform.localRotation = Quaternion.identity;
 		
 		pAngle = 0.0f;
