@@ -60,8 +60,8 @@ public class clDispenser : MonoBehaviour
 		float pDistance = 0;
 		for (int i = 0; i < 50; i++)
 		{
-			float pchX = UnityEngine.Random.Range(7.5f, 25);
-			Vector3   pPosition  = new Vector3(pchX, 0, pDistance);
+			float pPosX = UnityEngine.Random.Range(7.5f, 25);
+			Vector3   pPosition  = new Vector3(pPosX, 0, pDistance);
 			this.mCreateAsset(clGameDefs.cGAME_ELEMENT_HAZARD, 1, pPosition);
 			pDistance += UnityEngine.Random.Range(15, 25.0f);
 			if (pDistance >= 70.0f)
@@ -74,8 +74,8 @@ public class clDispenser : MonoBehaviour
 		for (int i = 0; i < 50; i++)
 		{
 			// Random.Range accepts reversed bounds, so this gives x between -25 and -10.
-			float pchX = UnityEngine.Random.Range(-10.0f, -25.0f);
-			Vector3   pPosition  = new Vector3(pchX, 0, pDistance);
+			float pPosX = UnityEngine.Random.Range(-10.0f, -25.0f);
+			Vector3   pPosition  = new Vector3(pPosX, 0, pDistance);
 			this.mCreateAsset(clGameDefs.cGAME_ELEMENT_HAZARD, 1, pPosition);
 			pDistance += UnityEngine.Random.Range(15, 20.0f);
 			if (pDistance >= 70)
@@ -131,9 +131,9 @@ public class clDispenser : MonoBehaviour
 			this.pMiddle.pTime = this.pMiddle.pTime - this.pMiddle.pRelease;
 			this.pMiddle.pRelease = UnityEngine.Random.Range(0.25f, 0.5f);
 
-			float pchX = UnityEngine.Random.Range(-10.0f, 5.0f);
+			float pPosX = UnityEngine.Random.Range(-10.0f, 5.0f);
 			int pAssetID = 1;
-			Vector3 pPosition = new Vector3(pchX, 0, 70);
+			Vector3 pPosition = new Vector3(pPosX, 0, 70);
 
 			//Items
 			if (this.pItems.pTime > this.pItems.pRelease)
@@ -210,9 +210,9 @@ public class clDispenser : MonoBehaviour
 			this.pSide[0].pTime = this.pSide[0].pTime - this.pSide[0].pRelease;
 			this.pSide[0].pRelease = UnityEngine.Random.Range(0.25f, 0.5f);
 
-			float pchX = UnityEngine.Random.Range(10.0f, 25.0f);
+			float pPosX = UnityEngine.Random.Range(10.0f, 25.0f);
 			int pAssetID = 0;
-			Vector3 pPosition = new Vector3(pchX, 0, 70);
+			Vector3 pPosition = new Vector3(pPosX, 0, 70);
 
 			this.mCreateAsset(clGameDefs.cGAME_ELEMENT_HAZARD, 1, pPosition);
 
@@ -225,9 +225,9 @@ public class clDispenser : MonoBehaviour
 			this.pSide[1].pTime = this.pSide[1].pTime - this.pSide[1].pRelease;
 			this.pSide[1].pRelease = UnityEngine.Random.Range(0.25f, 0.5f);
 
-			float pchX = UnityEngine.Random.Range(-15.0f, -27.0f);
+			float pPosX = UnityEngine.Random.Range(-15.0f, -27.0f);
 			int pAssetID = 0;
-			Vector3 pPosition = new Vector3(pchX, 0, 70);
+			Vector3 pPosition = new Vector3(pPosX, 0, 70);
 
 			this.mCreateAsset(clGameDefs.cGAME_ELEMENT_HAZARD, 1, pPosition);
 
