@@ -211,7 +211,6 @@ public class clDispenser : MonoBehaviour
 			this.pSide[0].pRelease = UnityEngine.Random.Range(0.25f, 0.5f);
 
 			float pPosX = UnityEngine.Random.Range(10.0f, 25.0f);
-			int pAssetID = 0;
 			Vector3 pPosition = new Vector3(pPosX, 0, 70);
 
 			this.mCreateAsset(clGameDefs.cGAME_ELEMENT_HAZARD, 1, pPosition);
@@ -226,7 +225,6 @@ public class clDispenser : MonoBehaviour
 			this.pSide[1].pRelease = UnityEngine.Random.Range(0.25f, 0.5f);
 
 			float pPosX = UnityEngine.Random.Range(-15.0f, -27.0f);
-			int pAssetID = 0;
 			Vector3 pPosition = new Vector3(pPosX, 0, 70);
 
 			this.mCreateAsset(clGameDefs.cGAME_ELEMENT_HAZARD, 1, pPosition);
