@@ -133,7 +133,7 @@ public class clDispenser : MonoBehaviour
 
 			float pPosX = UnityEngine.Random.Range(-10.0f, 5.0f);
 			int pAssetID = 1;
-			Vector3 pPosition = new Vector3(pPosX, 0, 70);
+			Vector3 pPosition = new Vector3(pPosX, 0, clGameDefs.cELEMENT_ENTER_POSITION_Z);
 
 			//Items
 			if (this.pItems.pTime > this.pItems.pRelease)
@@ -154,7 +154,7 @@ public class clDispenser : MonoBehaviour
 			if (this.pSpawn.pCount > 2)
 			{
 				this.pSpawn.pCount = 0;
-				pPosition = new Vector3(clGameData.pPlayer.pPosition.x, 0, 70);
+				pPosition = new Vector3(clGameData.pPlayer.pPosition.x, 0, clGameDefs.cELEMENT_ENTER_POSITION_Z);
 			}
 
 			//Enemies
@@ -211,7 +211,7 @@ public class clDispenser : MonoBehaviour
 			this.pSide[0].pRelease = UnityEngine.Random.Range(0.25f, 0.5f);
 
 			float pPosX = UnityEngine.Random.Range(10.0f, 25.0f);
-			Vector3 pPosition = new Vector3(pPosX, 0, 70);
+			Vector3 pPosition = new Vector3(pPosX, 0, clGameDefs.cELEMENT_ENTER_POSITION_Z);
 
 			this.mCreateAsset(clGameDefs.cGAME_ELEMENT_HAZARD, 1, pPosition);
 
@@ -225,7 +225,7 @@ public class clDispenser : MonoBehaviour
 			this.pSide[1].pRelease = UnityEngine.Random.Range(0.25f, 0.5f);
 
 			float pPosX = UnityEngine.Random.Range(-15.0f, -27.0f);
-			Vector3 pPosition = new Vector3(pPosX, 0, 70);
+			Vector3 pPosition = new Vector3(pPosX, 0, clGameDefs.cELEMENT_ENTER_POSITION_Z);
 
 			this.mCreateAsset(clGameDefs.cGAME_ELEMENT_HAZARD, 1, pPosition);
 

@@ -53,7 +53,7 @@ public class clSceneManager : MonoBehaviour
 				{
 					// Every spawned piece is placed at z 70, a fixed distance ahead, whatever its
 					// pattern z was.
-					lPosition.z = 70f;
+					lPosition.z = clGameDefs.cELEMENT_ENTER_POSITION_Z;
 					int lType = pPatternManager.pElement.pType;
 					int lID = pPatternManager.pElement.pID;
 					float lAngle = pPatternManager.pElement.pAngle;
