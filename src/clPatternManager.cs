@@ -95,14 +95,11 @@ public class clPatternManager : MonoBehaviour
 		if (this.pPatternDefs != null)
 		{
 			//Normal
-			int a = clPatternBase.cPATTERN_DIFF_EASY;
-			int b = clPatternBase.cPATTERN_DIFF_MEDIUM;
-			int c = clPatternBase.cPATTERN_DIFF_HARD;
 			// Each difficulty gets its own shuffled playback order over the entries defined for
 			// it.
-			this.mPatternMixer(this.pPatternDefs.pNormal[a].pPattern.Count, ref this.pPatterns.pNormal.pEasy);
-			this.mPatternMixer(this.pPatternDefs.pNormal[b].pPattern.Count, ref this.pPatterns.pNormal.pMedium);
-			this.mPatternMixer(this.pPatternDefs.pNormal[c].pPattern.Count, ref this.pPatterns.pNormal.pHard);
+			this.mPatternMixer(this.pPatternDefs.pNormal[clPatternBase.cPATTERN_DIFF_EASY].pPattern.Count, ref this.pPatterns.pNormal.pEasy);
+			this.mPatternMixer(this.pPatternDefs.pNormal[clPatternBase.cPATTERN_DIFF_MEDIUM].pPattern.Count, ref this.pPatterns.pNormal.pMedium);
+			this.mPatternMixer(this.pPatternDefs.pNormal[clPatternBase.cPATTERN_DIFF_HARD].pPattern.Count, ref this.pPatterns.pNormal.pHard);
 		}
 	}
 
