@@ -191,7 +191,6 @@ public class clPatternManager : MonoBehaviour
 		ref int aPatternSetLength
 	)
 	{
-		int pDifficulty = aPatternInfo.pDifficulty;
 		int pIndex = aPatternInfo.pIndex;
 
 		switch (aPatternInfo.pDifficulty)
