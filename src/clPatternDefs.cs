@@ -46,12 +46,12 @@ using UnityEngine;
 		aPattern.pPattern.Add(pPatternEntry);
 	}
 
-	public void mAddElementEntry(ref clPatternBase.stPattern aPType, int aDifficulty, clPatternBase.stElementEntry aElementEntry)
+	public void mAddElementEntry(ref clPatternBase.stPattern aPattern, int aDifficulty, clPatternBase.stElementEntry aElementEntry)
 	{
 		// Elements always go to the last pattern, so mAddPattern must be called first; on an empty
 		// list the index is -1 and the call throws.
-		int pIdx = aPType.pPattern.Count - 1;
-		aPType.pPattern[pIdx].pElement.Add(aElementEntry);
+		int pIdx = aPattern.pPattern.Count - 1;
+		aPattern.pPattern[pIdx].pElement.Add(aElementEntry);
 	}
 
 	/// <summary>
