@@ -206,7 +206,7 @@ public class clControlBox
     //---
     public bool mIsControlUp(enControlButton aID)
     {
-        bool lIsDown = false;
+        bool lIsUp = false;
 
         if (pEnabled)
         {
@@ -259,11 +259,11 @@ public class clControlBox
                     }
                     break;
                 case enControlType.Keyboard:
-                    lIsDown = Input.GetKeyUp(cCONTROL_KEYCODE[(int)aID]);
+                    lIsUp = Input.GetKeyUp(cCONTROL_KEYCODE[(int)aID]);
                     break;
             }
         }
 
-        return lIsDown;
+        return lIsUp;
     }
 }
