@@ -192,7 +192,7 @@ public class clIAPManager : MonoBehaviour
                 // Opened from Update rather than from the start call, so the popup appears on the
                 // next frame.
                 pPopUpID = clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupNoButtons(
-                    5,
+                    (int)clPopupManager.enID.PopWaiting,
                     clLocStrings.cLST_POPUP_TITLE_PLEASE_WAIT[clGameData.pLocalization.pLanguageIdx],
                     clLocStrings.cLST_POPUP_MSG_CONNECTING_TO_THE_STORE[clGameData.pLocalization.pLanguageIdx],
                     string.Empty,
