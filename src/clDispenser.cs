@@ -62,9 +62,9 @@ public class clDispenser : MonoBehaviour
 		{
 			float pPosX = UnityEngine.Random.Range(7.5f, 25);
 			Vector3   pPosition  = new Vector3(pPosX, 0, pDistance);
-			this.mCreateAsset(clGameDefs.cGAME_ELEMENT_HAZARD, 1, pPosition);
+			this.mCreateAsset(clGameDefs.cGAME_ELEMENT_HAZARD, clHazardDefs.cHAZARD_B, pPosition);
 			pDistance += UnityEngine.Random.Range(15, 25.0f);
-			if (pDistance >= 70.0f)
+			if (pDistance >= clGameDefs.cELEMENT_ENTER_POSITION_Z)
 			{
 				break;
 			}
@@ -76,9 +76,9 @@ public class clDispenser : MonoBehaviour
 			// Random.Range accepts reversed bounds, so this gives x between -25 and -10.
 			float pPosX = UnityEngine.Random.Range(-10.0f, -25.0f);
 			Vector3   pPosition  = new Vector3(pPosX, 0, pDistance);
-			this.mCreateAsset(clGameDefs.cGAME_ELEMENT_HAZARD, 1, pPosition);
+			this.mCreateAsset(clGameDefs.cGAME_ELEMENT_HAZARD, clHazardDefs.cHAZARD_B, pPosition);
 			pDistance += UnityEngine.Random.Range(15, 20.0f);
-			if (pDistance >= 70)
+			if (pDistance >= clGameDefs.cELEMENT_ENTER_POSITION_Z)
 			{
 				break;
 			}
@@ -132,7 +132,7 @@ public class clDispenser : MonoBehaviour
 			this.pMiddle.pRelease = UnityEngine.Random.Range(0.25f, 0.5f);
 
 			float pPosX = UnityEngine.Random.Range(-10.0f, 5.0f);
-			int pAssetID = 1;
+			int pAssetID = clHazardDefs.cHAZARD_B;
 			Vector3 pPosition = new Vector3(pPosX, 0, clGameDefs.cELEMENT_ENTER_POSITION_Z);
 
 			//Items
@@ -145,7 +145,7 @@ public class clDispenser : MonoBehaviour
 				if (this.pItems.pIdx >= this.pItems.pArray.Length)
 				{
 					this.pItems.pIdx = 0;
-					this.mFillAssetArray(ref this.pItems.pArray, 3, 10);
+					this.mFillAssetArray(ref this.pItems.pArray, clItemDefs.cTYPE_COUNT, 10);
 				}
 				this.mCreateAsset(clGameDefs.cGAME_ELEMENT_ITEM, pIndex, pPosition);
 				return;
@@ -170,7 +170,7 @@ public class clDispenser : MonoBehaviour
 				if (this.pEnemies.pIdx >= this.pEnemies.pArray.Length)
 				{
 					this.pEnemies.pIdx = 0;
-					this.mFillAssetArray(ref this.pEnemies.pArray, 2, 10);
+					this.mFillAssetArray(ref this.pEnemies.pArray, clEnemyDefs.cTYPE_COUNT, 10);
 				}
 				return;
 			}
@@ -186,7 +186,7 @@ public class clDispenser : MonoBehaviour
 				if (this.pHazards.pIdx >= this.pHazards.pArray.Length)
 				{
 					this.pHazards.pIdx = 0;
-					this.mFillAssetArray(ref this.pHazards.pArray, 13, 1);
+					this.mFillAssetArray(ref this.pHazards.pArray, clHazardDefs.cTYPE_COUNT, 1);
 				}
 				return;
 			}
@@ -213,7 +213,7 @@ public class clDispenser : MonoBehaviour
 			float pPosX = UnityEngine.Random.Range(10.0f, 25.0f);
 			Vector3 pPosition = new Vector3(pPosX, 0, clGameDefs.cELEMENT_ENTER_POSITION_Z);
 
-			this.mCreateAsset(clGameDefs.cGAME_ELEMENT_HAZARD, 1, pPosition);
+			this.mCreateAsset(clGameDefs.cGAME_ELEMENT_HAZARD, clHazardDefs.cHAZARD_B, pPosition);
 
 		}
 
@@ -227,7 +227,7 @@ public class clDispenser : MonoBehaviour
 			float pPosX = UnityEngine.Random.Range(-15.0f, -27.0f);
 			Vector3 pPosition = new Vector3(pPosX, 0, clGameDefs.cELEMENT_ENTER_POSITION_Z);
 
-			this.mCreateAsset(clGameDefs.cGAME_ELEMENT_HAZARD, 1, pPosition);
+			this.mCreateAsset(clGameDefs.cGAME_ELEMENT_HAZARD, clHazardDefs.cHAZARD_B, pPosition);
 
 		}
 	}
@@ -253,17 +253,17 @@ public class clDispenser : MonoBehaviour
 		// The sizes 30, 20 and 13 equal the count times the repeat passed to mFillAssetArray for
 		// that category.
 		this.pItems.pArray = new int[30];
-		this.mFillAssetArray(ref pItems.pArray, 3, 10);
+		this.mFillAssetArray(ref pItems.pArray, clItemDefs.cTYPE_COUNT, 10);
 
 		pEnemies  = new stAsset();
 		this.pEnemies.pRelease = UnityEngine.Random.Range(4.5f, 10.0f);
 		this.pEnemies.pArray = new int[20];
-		this.mFillAssetArray(ref pEnemies.pArray, 2, 10);
+		this.mFillAssetArray(ref pEnemies.pArray, clEnemyDefs.cTYPE_COUNT, 10);
 
 		pHazards  = new stAsset();
 		this.pHazards.pRelease = UnityEngine.Random.Range(2.5f, 7.0f);
 		this.pHazards.pArray = new int[13];
-		this.mFillAssetArray(ref pHazards.pArray, 13, 1);
+		this.mFillAssetArray(ref pHazards.pArray, clHazardDefs.cTYPE_COUNT, 1);
 
 
 		// Runs after the arrays are filled and before the Process state is set.
