@@ -929,8 +929,8 @@ this.shareFrame.gameObject.SetActive(false);
         // plus the name.
         if (aParticle.Length > 0)
         {
-            string path = "Particles/PAR_" + aParticle;
-            GameObject particleObject = (GameObject)GameObject.Instantiate(Resources.Load(path));
+            string particlePath = "Particles/PAR_" + aParticle;
+            GameObject particleObject = (GameObject)GameObject.Instantiate(Resources.Load(particlePath));
 
             if (particleObject != null)
             {

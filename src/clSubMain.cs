@@ -207,14 +207,14 @@ public class clSubMain : clSubMenu
     {
         if (aParticle.Length > 0)
         {
-            string lParticlePath = "Particles/PAR_" + aParticle;
-            GameObject lParticle = (GameObject)GameObject.Instantiate(Resources.Load(lParticlePath));
+            string particlePath = "Particles/PAR_" + aParticle;
+            GameObject particleObject = (GameObject)GameObject.Instantiate(Resources.Load(particlePath));
 
-            if (lParticle != null)
+            if (particleObject != null)
             {
-                lParticle.name = aParticle;
-                lParticle.transform.parent = theParent;
-                lParticle.transform.localPosition = aPosition;
+                particleObject.name = aParticle;
+                particleObject.transform.parent = theParent;
+                particleObject.transform.localPosition = aPosition;
             }
         }
     }
