@@ -148,8 +148,6 @@ public class clAssetManager : MonoBehaviour
 	/// </summary>
 	public bool mPerformCache()
 	{
-		bool pResult = false;
-
 		switch (this.pCacheIndex)
 		{
 			case 0:
@@ -168,9 +166,7 @@ public class clAssetManager : MonoBehaviour
 
 		this.pCacheIndex++;
 
-		pResult = this.pCacheIndex < cLOAD_ASSET_STEP_COUNT;
-
-		return pResult;
+		return this.pCacheIndex < cLOAD_ASSET_STEP_COUNT;
 	}
 
 	private void mDisableAssetList()
