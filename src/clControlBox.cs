@@ -139,7 +139,7 @@ public class clControlBox
     {
         // This is the held counterpart of mIsControlDown. aTouchPos is written only when true is
         // returned and is left as given otherwise.
-        bool lIsDown = false;
+        bool lIsPressed = false;
 
         if (pEnabled)
         {
@@ -195,12 +195,12 @@ public class clControlBox
                     }
                     break;
                 case enControlType.Keyboard:
-                    lIsDown = Input.GetKey(cCONTROL_KEYCODE[(int)aID]);
+                    lIsPressed = Input.GetKey(cCONTROL_KEYCODE[(int)aID]);
                     break;
             }
         }
 
-        return lIsDown;
+        return lIsPressed;
     }
 
     //---
