@@ -41,7 +41,7 @@ public class clPatternManager : MonoBehaviour
 		this.pPatternCtrl.pPattern = 0;
 		this.pPatternCtrl.pElement = 0;
 
-		this.pPatternCtrl.pNormal.pDifficulty = 0;
+		this.pPatternCtrl.pNormal.pDifficulty = clPatternBase.cPATTERN_DIFF_EASY;
 		this.pPatternCtrl.pNormal.pIndex = 0;
 	}
 
