@@ -1,4 +1,4 @@
-// Issue 12: the scene manager builds the slope from the pattern definitions.
+// The scene manager builds the slope from the pattern definitions.
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;

@@ -1,4 +1,4 @@
-// Issue 6: a run from the main menu, steering and pickups.
+// A run from the main menu, steering and pickups.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.StandIn;

@@ -1,4 +1,4 @@
-// Issue 10: the tutorial run on a new profile.
+// The tutorial run on a new profile.
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
